@@ -1,0 +1,60 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class ADXPanelInit : MonoBehaviour
+{
+	public Text titleTxt;
+
+	public Text desTxt;
+
+	public Text onlineTxt;
+
+	public Text btnTxt;
+
+	public Text adxCountTxt;
+
+	private void Start()
+	{
+		UploadMaxLevel();
+	}
+
+	private void UploadMaxLevel()
+	{
+		try
+		{
+			Dictionary<string, string> playerEntity2Dic = GameData.Instance.GetPlayerEntity2Dic();
+			NewWork.Instance.UploadMaxLevel(playerEntity2Dic);
+		}
+		catch (System.Exception ex)
+		{
+			Debug.Log(ex.Message);
+		}
+	}
+
+	private void OnEnable()
+	{
+		ADXEntity adxEntity = GameData.Instance.adxEntity;
+		if (adxEntity.currLevel == 0)
+		{
+			adxEntity.currLevel = 1;
+			GameData.Instance.CreateADXEntity();
+			GameData.Instance.SaveADXEntityData();
+		}
+		titleTxt.text = string.Format("当前最高{0}关", adxEntity.maxLevel);
+		string text = "当前关挑战:\r\n\r\n";
+		foreach (string item in adxEntity.enemysDes)
+		{
+			text = text + item + "\r\n\r\n";
+		}
+		desTxt.text = text;
+		updateCount();
+	}
+
+	public void updateCount()
+	{
+		int num = ((GameData.Instance.adxEntity.maxLevel <= 3) ? 0 : (GameData.Instance.adxEntity.maxLevel - (GameData.Instance.cmEntity.adxCount - GameData.Instance.cmEntity.adxDoneCount)));
+		btnTxt.text = "挑战" + num;
+		adxCountTxt.text = GameData.Instance.cmEntity.adxDoneCount + " / " + GameData.Instance.cmEntity.adxCount;
+	}
+}

@@ -1,0 +1,39 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class ADEnemy55 : MonoBehaviour
+{
+    public GameObject attackPanel, thisPanel;
+    public void OnClick()
+    {
+        PlayerDataEntity player = GameData.Instance.GetPlayerData();
+        if (player.level < 55)
+        {
+            //等级未达到限制
+            ItemUseManager.ium.ShowTxt("等级未达到55级,无法挑战");
+            return;
+        }
+        if (!GameData.Instance.CheckItemCount(GameData.Instance.propBag.bagDic, 21, 1))
+        {
+            //副本券
+            ItemUseManager.ium.ShowTxt("缺少副本券 , 无法进入");
+            return;
+        }
+        GameData.Instance.SubItemByBag(GameData.Instance.propBag.bagDic, 21, 1);
+        if (player.level >= 55)
+        {
+            List<string> list = new List<string>()
+                {
+                    "Enemy754", "Enemy754","Enemy754"
+                };
+            GameData.Instance.adEnemyIndex = 0;
+            GameData.Instance.currEnemyType = 1;
+            GameData.Instance.currADEnemyData = list;
+            GameData.Instance.currMapPanel = thisPanel;
+            thisPanel.SetActive(false);
+            attackPanel.SetActive(true);
+            return;
+        }
+        ItemUseManager.ium.ShowTxt("等级未达到55级,无法挑战");
+    }
+}
