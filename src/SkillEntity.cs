@@ -22,3 +22,20 @@ public class SkillEntitys {
     public List<string> attrs { get; set; }
     public List<string> mattrs { get; set; }
 }
+
+/// <summary>
+/// 技能实体类 (存档)
+/// </summary>
+public class SkillEntity {
+    public int skillID { get; set; }
+    public string skillName { get; set; }
+    public string skillDesc { get; set; }
+    public int displayNo { get; set; }
+    public bool isMain { get; set; }
+    public int skillLevel { get; set; }
+    public int skillMinPlayerLevel { get; set; }
+    public bool isActi { get; set; }
+    public bool isDIY { get; set; }
+    public List<SkillDescriptionEntity> skillactions { get; set; }
+    public List<SkillUseCountEntity> skillUseCount { get; set; }
+}
