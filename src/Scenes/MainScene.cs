@@ -12,6 +12,8 @@ internal static partial class MainScene
     static MenuBtnControl menu;
     static ItemManager itemManager;
     static ItemUseManager itemUse;
+    // 主城第二个NPC打开的面板
+    static GameObject luckPanel;
 
     public static void Build()
     {
@@ -74,6 +76,7 @@ internal static partial class MainScene
         Ui.Text("AboutTxt", menu.AboutPanel.transform, "梦之客: 回合制角色扮演游戏");
         menu.BuyPanel = Panel("BuyPanel");
         menu.AccPanel = Panel("AccPanel");
+        luckPanel = Panel("LuckPanel");
 
         // 帮助和新手引导
         menu.HelpPanel = Ui.Node("HelpPanel", canvas, false);
