@@ -27,6 +27,7 @@ public class RingPanelManager : MonoBehaviour {
     }
 
     void OnEnable() {
+        myPlayer = GameData.Instance.GetPlayerData();
         ringBag = GameData.Instance.ringBag;
         RefreshBagItem();
         //描述清空
