@@ -238,7 +238,7 @@ namespace UnityEngine
                 if (pair.Key is Component c && !(c is Transform)) CopyFields(c, (Component)pair.Value, map);
             Engine.building--;
             if (position.HasValue) copy.transform.position = position.Value;
-            if (copy.activeInHierarchy) Engine.Activate(copy);
+            if (Engine.building == 0 && copy.activeInHierarchy) Engine.Activate(copy);
             return (T)map[original];
         }
 
