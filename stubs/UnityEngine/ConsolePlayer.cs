@@ -103,6 +103,9 @@ namespace UnityEngine
                     case Slider s:
                         line += " [slider " + s.value.ToString(CultureInfo.InvariantCulture) + " of " + s.minValue + ".." + s.maxValue + "]";
                         break;
+                    case Image i when i.sprite != null:
+                        line += " <" + i.sprite.name + ">";
+                        break;
                     case Button b when b.interactable:
                         line += " [button]";
                         break;
