@@ -1,5 +1,6 @@
 // Stand-in of UnityWebRequest: posts a form over HTTP with System.Net.Http; the game's coroutine waits on the
-// operation each frame, so the answer is handled on the game loop as in Unity.
+// operation, so the answer is handled on the game loop as in Unity. The console player's frames run faster than
+// real time, so the first frame that asks waits for the answer.
 using System;
 using System.Collections.Generic;
 using System.Net.Http;
@@ -15,7 +16,7 @@ namespace UnityEngine.Networking
     public class UnityWebRequestAsyncOperation : AsyncOperation
     {
         internal Task task;
-        public override bool isDone { get { return task.IsCompleted; } }
+        public override bool isDone { get { task.Wait(); return true; } }
     }
 
     public class UnityWebRequest : IDisposable

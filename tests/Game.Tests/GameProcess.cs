@@ -19,6 +19,12 @@ public static class GameProcess
 
     public static string Play(string dataPath, params string[] commands)
     {
+        return PlayOn(Environment.GetEnvironmentVariable("GAME_SERVER_URL") ?? "http://127.0.0.1:9", dataPath, commands);
+    }
+
+    /// <summary>Plays with the game's server at this address.</summary>
+    public static string PlayOn(string serverUrl, string dataPath, params string[] commands)
+    {
         var psi = new ProcessStartInfo("dotnet")
         {
             RedirectStandardInput = true,
@@ -28,7 +34,7 @@ public static class GameProcess
         };
         psi.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "Game.dll"));
         psi.Environment["GAME_DATA_PATH"] = dataPath;
-        psi.Environment["GAME_SERVER_URL"] = Environment.GetEnvironmentVariable("GAME_SERVER_URL") ?? "http://127.0.0.1:9";
+        psi.Environment["GAME_SERVER_URL"] = serverUrl;
         psi.Environment["GAME_RANDOM_SEED"] = "7";
         using (Process p = Process.Start(psi))
         {

@@ -4,6 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Networking;
+using UnityEngine.UI;
 
 /// <summary>
 /// 游戏服务器客户端: 提交玩家表单 , 把服务器的回答交给GameData
@@ -51,6 +52,7 @@ public class NewWork : MonoBehaviour
         {
             JObject jo = JObject.Parse(text);
             notice = jo["notice"].ToString();
+            GameData.Instance.noticePanel.GetComponent<Text>().text = notice;
             GameData.Instance.ShowNotice();
             int skyRank = (int)jo["rank"];
             if (skyRank > 0)
