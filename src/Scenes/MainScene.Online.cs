@@ -12,11 +12,9 @@ internal static partial class MainScene
         gameData.noticePanel = Ui.Node<Text>("NoticePanel", canvas, false).gameObject;
         Ui.Close(gameData.noticePanel);
 
-        // 天梯排名 , 打开天梯时上传最高关 (天梯面板的其余内容在MainScene.Fights.cs)
-        GameObject adx = menu.AdxEnemyPanel;
-        if (adx.GetComponent<ADXPanelInit>() == null) Ui.Fill(adx.AddComponent<ADXPanelInit>());
-        gameData.rankTxt = Ui.Text("RankTxt", adx.transform);
-        gameData.rankListTxt = Ui.Text("RankListTxt", adx.transform);
+        // 天梯排名 (天梯面板的其余内容在MainScene.Fights.cs)
+        gameData.rankTxt = Ui.Text("RankTxt", menu.AdxEnemyPanel.transform);
+        gameData.rankListTxt = Ui.Text("RankListTxt", menu.AdxEnemyPanel.transform);
 
         // 账号: ID , 机器码 , 推荐人奖励
         AccPanel acc = Ui.Fill(menu.AccPanel.AddComponent<AccPanel>());
