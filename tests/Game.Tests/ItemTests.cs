@@ -210,4 +210,18 @@ public class ItemTests
         Assert.Contains("equipName \"聚财宝珠\"", shown);
         Assert.Contains("equipDesc \"银币加成: +20% /  / 红色装备:", shown);
     }
+
+    [Fact]
+    public void TheLuckPanelsGiftGoesIntoTheBagAndAFightsDropShowsItsDescription()
+    {
+        string data = GameProcess.SavedPlayer(p => { });
+
+        string output = GameProcess.Continue(data, "click HomeBtn", "click NPC2", "click GetItem1", "click CloseBtn#1",
+            "click WorldBtn", "click Map000", "click enemy001(Clone)", "wait 60", "click DropSlot(Clone)", "show");
+
+        Assert.Contains("获得 强化石", output);
+        Assert.Equal(2, GameProcess.Read<Item>(data, "Item/PropItem/Item1.json").itemCount);
+        string shown = GameProcess.LastShow(output).Split("EquipDescPanel")[1];
+        Assert.Contains("nameTxt \"强化石\"", shown);
+    }
 }
