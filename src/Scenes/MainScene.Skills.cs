@@ -102,7 +102,7 @@ internal static partial class MainScene
         bss.disSprite = dis;
         bss.showItemTxt = use.itemDescTxt = Ui.Text("ItemDescTxt", build);
         bss.content = acti.content = use.content = Ui.Node("RingContent", build);
-        bss.slotPrefab = acti.slotPrefab = use.slotPrefab = RingSlotPrefab();
+        bss.slotPrefab = acti.slotPrefab = use.slotPrefab = SlotPrefab<RingSlot>(s => s.OnClickRingItem);
         use.showTxt = attrTxt;
         use.showCountTxt = countTxt;
         Ui.Button("ActBtn", build, "激活属性星", acti.OnClickActiSkill);
@@ -112,16 +112,6 @@ internal static partial class MainScene
         close.buildPanel = buildPanel;
         close.attrTxt = attrTxt;
         Ui.Button("CloseBtn", build, "关闭", close.OnCloseBtn);
-    }
-
-    /// <summary>A fragment in the build panel: its background first (the selection frame); a click selects it.</summary>
-    static RingSlot RingSlotPrefab()
-    {
-        RingSlot slot = Ui.Node<RingSlot>("RingSlot", canvas);
-        slot.bgImage = Ui.Node<Image>("bgImage", slot.transform);
-        Ui.Fill(slot).gameObject.AddComponent<Button>().onClick.AddListener(slot.OnClickRingItem);
-        Resources.AddPrefab(slot.gameObject);
-        return slot;
     }
 
     static void SetSkillField(object script, string field, object value)

@@ -1,4 +1,6 @@
+using System;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.UI;
 
 /// <summary>
@@ -24,8 +26,8 @@ internal static partial class MainScene
         canvas = Ui.Node("Canvas", null).transform;
 
         itemManager = Ui.Node<ItemManager>("ItemManager", canvas);
-        itemManager.slotPrefab = SlotPrefab();
-        itemManager.dslotPrefab = DropSlotPrefab();
+        itemManager.slotPrefab = SlotPrefab<Slot>(s => s.OnClick);
+        itemManager.dslotPrefab = SlotPrefab<DropSlot>(s => s.OnClick);
 
         Transform top = Ui.Node("TopBar", canvas).transform;
         itemUse = Ui.Node<ItemUseManager>("ItemUseManager", canvas);
@@ -124,20 +126,13 @@ internal static partial class MainScene
         return panel;
     }
 
-    /// <summary>The bag's slot: its image first (the selection frame), count, enhance level; a click selects it.</summary>
-    static Slot SlotPrefab()
+    /// <summary>A slot prefab: its first child is the selection frame (bgImage) that the panels' DisSelItem marks,
+    /// then its leaves; a click calls the slot's own handler.</summary>
+    static T SlotPrefab<T>(Func<T, UnityAction> onClick) where T : MonoBehaviour
     {
-        Slot slot = Ui.Fill(Ui.Node<Slot>("Slot", canvas));
-        slot.gameObject.AddComponent<Button>().onClick.AddListener(slot.OnClick);
-        Resources.AddPrefab(slot.gameObject);
-        return slot;
-    }
-
-    /// <summary>A fight's drop: a click shows the item.</summary>
-    static DropSlot DropSlotPrefab()
-    {
-        DropSlot slot = Ui.Fill(Ui.Node<DropSlot>("DropSlot", canvas));
-        slot.gameObject.AddComponent<Button>().onClick.AddListener(slot.OnClick);
+        T slot = Ui.Node<T>(typeof(T).Name, canvas);
+        typeof(T).GetField("bgImage").SetValue(slot, Ui.Node<Image>("bgImage", slot.transform));
+        Ui.Fill(slot).gameObject.AddComponent<Button>().onClick.AddListener(onClick(slot));
         Resources.AddPrefab(slot.gameObject);
         return slot;
     }
