@@ -146,24 +146,11 @@ public class SkillUtils
 
     private SkillEntity DIYSkill(int id, string name, params SkillDescriptionEntity[] actions)
     {
+        SkillEntity skill = Skill(id, name, id, 15, true, actions);
+        skill.isDIY = true;
         int no = id - 5;
-        return new SkillEntity()
-        {
-            skillID = id,
-            skillName = name,
-            skillDesc = name,
-            displayNo = id,
-            isMain = true,
-            skillLevel = 1,
-            skillMinPlayerLevel = 15,
-            isActi = true,
-            isDIY = true,
-            skillactions = new List<SkillDescriptionEntity>(actions),
-            skillUseCount = new List<SkillUseCountEntity>()
-            {
-                new SkillUseCountEntity(no * 10 + 1), new SkillUseCountEntity(no * 10 + 2), new SkillUseCountEntity(no * 10 + 3)
-            }
-        };
+        skill.skillUseCount.AddRange(new[] { new SkillUseCountEntity(no * 10 + 1), new SkillUseCountEntity(no * 10 + 2), new SkillUseCountEntity(no * 10 + 3) });
+        return skill;
     }
     #endregion
 }
