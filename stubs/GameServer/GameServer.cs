@@ -1,6 +1,6 @@
 // Stand-in of the game's server (the real one can't be had): a small HTTP server at GAME_SERVER_URL on this machine
 // that answers the forms NewWork posts, from the players it keeps in memory while it runs. Billing answers unpaid:
-// only a test's own call to /Pay sets a purchase.
+// no request sets a purchase, only a test's own call to Pay.
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
@@ -26,10 +26,27 @@ public static class GameServer
     public static void Main()
     {
         string url = Environment.GetEnvironmentVariable("GAME_SERVER_URL") ?? "http://127.0.0.1:5080";
+        HttpListener listener = Listen(url);
+        Console.WriteLine("GameServer listening on " + url);
+        Serve(listener);
+    }
+
+    public static HttpListener Listen(string url)
+    {
         var listener = new HttpListener();
         listener.Prefixes.Add(url.TrimEnd('/') + "/");
         listener.Start();
-        Console.WriteLine("GameServer listening on " + url);
+        return listener;
+    }
+
+    /// <summary>Records a purchase that the player's next GetBuyItems answers.</summary>
+    public static void Pay(string userId, string items)
+    {
+        purchases[userId] = items;
+    }
+
+    public static void Serve(HttpListener listener)
+    {
         while (true)
         {
             HttpListenerContext context = listener.GetContext();
@@ -44,11 +61,6 @@ public static class GameServer
 
     static string Answer(string action, NameValueCollection form)
     {
-        if (action == "Pay")
-        {
-            purchases[form["UserID"]] = form["Items"];
-            return "{}";
-        }
         Player p = Keep(form);
         switch (action)
         {

@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
-using System.Net.Http;
 using System.Net.Sockets;
+using System.Threading;
 using Xunit;
 
 /// <summary>
@@ -18,15 +18,22 @@ public class OnlineTests : IDisposable
 
     public OnlineTests()
     {
-        var free = new TcpListener(IPAddress.Loopback, 0);
-        free.Start();
-        url = "http://127.0.0.1:" + ((IPEndPoint)free.LocalEndpoint).Port;
-        free.Stop();
+        url = FreeUrl();
         var psi = new ProcessStartInfo("dotnet") { RedirectStandardOutput = true, WorkingDirectory = AppContext.BaseDirectory };
         psi.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "GameServer.dll"));
         psi.Environment["GAME_SERVER_URL"] = url;
         server = Process.Start(psi);
         server.StandardOutput.ReadLine();
+    }
+
+    /// <summary>An address of this machine with a free port.</summary>
+    public static string FreeUrl()
+    {
+        var free = new TcpListener(IPAddress.Loopback, 0);
+        free.Start();
+        string freeUrl = "http://127.0.0.1:" + ((IPEndPoint)free.LocalEndpoint).Port;
+        free.Stop();
+        return freeUrl;
     }
 
     public void Dispose()
@@ -42,7 +49,7 @@ public class OnlineTests : IDisposable
         return GameProcess.PlayOn(serverUrl, data, all.ToArray());
     }
 
-    static string Continue(string serverUrl, string data, params string[] commands)
+    public static string Continue(string serverUrl, string data, params string[] commands)
     {
         var all = new List<string> { "click StartBtn", "wait 0.2" };
         all.AddRange(commands);
@@ -105,25 +112,6 @@ public class OnlineTests : IDisposable
     }
 
     [Fact]
-    public async System.Threading.Tasks.Task TheBuyPanelShowsThePaidTotalAndGetsNothingUntilAPurchaseIsSet()
-    {
-        string data = GameProcess.SavedPlayer(p => { p.buyCount = 30; p.vipLevel = 2; });
-        string[] buy = { "click MoreBtn", "click BuyBtn", "show", "click BuyItemsBtn" };
-
-        string unpaid = Continue(url, data, buy);
-        long id = GameProcess.Read<PlayerDataEntity>(data, "Player/Player.json").id;
-        var form = new Dictionary<string, string> { ["UserID"] = id.ToString(), ["Items"] = "[{\"itemID\":\"201\",\"itemCount\":1,\"itemLevel\":10}]" };
-        using (var client = new HttpClient()) (await client.PostAsync(url + "/Pay", new FormUrlEncodedContent(form))).EnsureSuccessStatusCode();
-        string paid = Continue(url, data, buy);
-
-        Assert.Contains("buyCountTxt \"已累计充值:30\"", unpaid);
-        Assert.Contains("vipLevelTxt \"VIP2\"", unpaid);
-        Assert.Contains("> click BuyItemsBtn\n获得\n", unpaid);
-        Assert.Contains("获得物品: 精铁木剑 , 数量: 1", paid);
-        Assert.Single(Directory.GetFiles(Path.Combine(data, "Item/EquipItem"), "Item201_*"));
-    }
-
-    [Fact]
     public void WithTheServerDownEachCallOnlyLogsItsErrorAndTheGameGoesOn()
     {
         string data = GameProcess.NewDataPath();
@@ -141,5 +129,30 @@ public class OnlineTests : IDisposable
         foreach (string panel in new[] { "AdxEnemyPanel", "AccPanel", "BuyPanel" })
             Assert.Contains("\n  " + panel + "\n", shown);
         Assert.DoesNotContain("NoticePanel", shown);
+    }
+}
+
+/// <summary>Billing: the test runs the server stand-in in its own process, and only its own call sets a purchase.</summary>
+public class PurchaseTests
+{
+    [Fact]
+    public void TheBuyPanelShowsThePaidTotalAndGetsNothingUntilAPurchaseIsSet()
+    {
+        string url = OnlineTests.FreeUrl();
+        HttpListener listener = GameServer.Listen(url);
+        new Thread(() => GameServer.Serve(listener)) { IsBackground = true }.Start();
+        string data = GameProcess.SavedPlayer(p => { p.buyCount = 30; p.vipLevel = 2; });
+        string[] buy = { "click MoreBtn", "click BuyBtn", "show", "click BuyItemsBtn" };
+
+        string unpaid = OnlineTests.Continue(url, data, buy);
+        long id = GameProcess.Read<PlayerDataEntity>(data, "Player/Player.json").id;
+        GameServer.Pay(id.ToString(), "[{\"itemID\":\"201\",\"itemCount\":1,\"itemLevel\":10}]");
+        string paid = OnlineTests.Continue(url, data, buy);
+
+        Assert.Contains("buyCountTxt \"已累计充值:30\"", unpaid);
+        Assert.Contains("vipLevelTxt \"VIP2\"", unpaid);
+        Assert.Contains("> click BuyItemsBtn\n获得\n", unpaid);
+        Assert.Contains("获得物品: 精铁木剑 , 数量: 1", paid);
+        Assert.Single(Directory.GetFiles(Path.Combine(data, "Item/EquipItem"), "Item201_*"));
     }
 }
