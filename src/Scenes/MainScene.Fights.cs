@@ -52,6 +52,7 @@ internal static partial class MainScene
             Ui.Button("MapCloseBtn", mes.transform, "关闭", Handler(map, "OnClickPanel000"));
             Ui.Button("Map" + i.ToString("D3"), world, "Lv." + data.level, () =>
             {
+                GameData.Instance.clickMapCount++;
                 maps.SetActive(true);
                 panel.SetActive(true);
             });

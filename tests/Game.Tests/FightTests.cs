@@ -28,14 +28,16 @@ public class FightTests
     {
         string data = GameProcess.SavedPlayer(p => p.hide = 1);
 
-        string[] shows = Shows(GameProcess.Continue(data, "click WorldBtn", "show", "click Map000", "show",
-            "click MapCloseBtn", "show", "click Map002", "show"));
+        // 地图000的隐藏敌人要在第二次打开地图之后
+        string[] shows = Shows(GameProcess.Continue(data, "click WorldBtn", "show", "click Map002", "show",
+            "click MapCloseBtn", "show", "click Map000", "show"));
 
         Assert.Equal(34, Count(shows[0], @"\n    Map0\d\d \[button\]"));
-        Assert.Equal(10, Count(shows[1], @"\n        enemy00[123]\(Clone\) \[click\]"));
-        Assert.DoesNotContain("Panel000", shows[2]);
+        Assert.Equal(10, Count(shows[1], @"\n        enemy00[456]\(Clone\) \[click\]"));
+        Assert.Equal(1, Count(shows[1], @"\n        enemy90[123]\(Clone\) \[click\]"));
+        Assert.DoesNotContain("Panel002", shows[2]);
         Assert.Contains("WorldPanel", shows[2]);
-        Assert.Equal(10, Count(shows[3], @"\n        enemy00[456]\(Clone\) \[click\]"));
+        Assert.Equal(10, Count(shows[3], @"\n        enemy00[123]\(Clone\) \[click\]"));
         Assert.Equal(1, Count(shows[3], @"\n        enemy90[123]\(Clone\) \[click\]"));
     }
 

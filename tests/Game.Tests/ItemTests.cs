@@ -55,6 +55,7 @@ public class ItemTests
         Assert.DoesNotContain("Slot(Clone)", last);
         Assert.Empty(Files(data, 0));
         Assert.Equal(35, GameProcess.Read<PlayerDataEntity>(data, "Player/Player.json").ak);
+        Assert.Equal(20, GameProcess.Read<PlayerDataEntity>(data, "Player/Player.json").silver);
     }
 
     [Theory]
@@ -136,13 +137,15 @@ public class ItemTests
         Assert.Contains("售卖白装 1 件 , 所得:60银魂币", output);
         Assert.Contains("未选中物品", output);
         Assert.Equal(5, Files(data, 1).Length);
+        Assert.Equal(100, GameProcess.Read<PlayerDataEntity>(data, "Player/Player.json").silver);
 
         Clear(data, 1);
         Give(data, 700, 1);
         output = GameProcess.Continue(data, "click BagBtn", "click Slot(Clone)", "click SaleBtn", "show");
         Assert.Contains("售卖 寻宝罗盘 所得: 200 银魂币 + 红魂: 1", output);
-        Assert.Contains("SilverTxt \"200\"", GameProcess.LastShow(output));
+        Assert.Contains("SilverTxt \"300\"", GameProcess.LastShow(output));
         Assert.Empty(Files(data, 1));
+        Assert.Equal(1, GameProcess.Read<PlayerDataEntity>(data, "Player/Player.json").resolve);
     }
 
     [Fact]
@@ -162,6 +165,7 @@ public class ItemTests
         output = GameProcess.Continue(data, "click BagBtn", "click RingTab", "click Slot(Clone)", "click ResolveBtn", "show");
         Assert.Contains("分解得到:2技魂", output);
         Assert.Empty(Files(data, 2));
+        Assert.Equal(4, GameProcess.Read<PlayerDataEntity>(data, "Player/Player.json").resolve);
     }
 
     [Fact]

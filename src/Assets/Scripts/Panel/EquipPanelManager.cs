@@ -174,6 +174,7 @@ public class EquipPanelManager : MonoBehaviour
 
 
             myPlayer.silver += slive;
+            GameData.Instance.SavePlayerData();
             RefreshBagItem();
             ItemUseManager.ium.UpdateTopData();
             ItemUseManager.ium.ShowTxt("售卖白装 " + itemCodeList.Count + " 件 , 所得:" + slive + "银魂币");
@@ -222,6 +223,7 @@ public class EquipPanelManager : MonoBehaviour
 
 
             myPlayer.silver += slive;
+            GameData.Instance.SavePlayerData();
             RefreshBagItem();
             ItemUseManager.ium.UpdateTopData();
             ItemUseManager.ium.ShowTxt("售卖白装 " + itemCodeList.Count + " 件 , 所得:" + slive + "银魂币");
@@ -259,6 +261,7 @@ public class EquipPanelManager : MonoBehaviour
                     currSelectItem = null;
                     break;
             }
+            GameData.Instance.SavePlayerData();
             //更新数据
             RefreshBagItem();
             ItemUseManager.ium.UpdateTopData();

@@ -180,6 +180,7 @@ public class PropPanelManager : MonoBehaviour {
                     break;
             }
 
+            GameData.Instance.SavePlayerData();
             RefreshBagItem();
 
             ItemUseManager.ium.UpdateTopData();

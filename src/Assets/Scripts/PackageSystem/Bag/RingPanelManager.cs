@@ -56,6 +56,7 @@ public class RingPanelManager : MonoBehaviour {
                     break;
             }
 
+            GameData.Instance.SavePlayerData();
             RefreshBagItem();
         } else {
             ItemUseManager.ium.ShowTxt("未选中物品");
