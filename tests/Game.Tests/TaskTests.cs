@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using Xunit;
 
@@ -71,5 +72,30 @@ public class TaskTests
             "click ShowNextBtn", "wait 5", "show");
 
         Assert.Contains("今天的任务做完了哦!", GameProcess.LastShow(output));
+    }
+
+    [Fact]
+    public void TheDaysCountsStartAgainOnANewDayAndASpentLadderAttemptStaysSpent()
+    {
+        string data = GameProcess.SavedPlayer(p => { p.level = 20; p.ak = 999; p.hp = 99999; });
+        Action<CountManager> allUsed = c => { c.ztaskDoneCount = c.ztaskCount; c.adxDoneCount = c.adxCount; c.getSkyGlod = 1; };
+        GameProcess.Edit<CountManager>(data, "Player/CountManager.json", c => { allUsed(c); c.day = DateTime.Today.AddDays(-1); });
+        string[] play = { "click TaskBtn", "click CloseBtn#1", "click HomeBtn", "click NPC1", "click ShowNextBtn", "wait 8", "show",
+            "click AdxEnemyBtn", "show", "click AdxBtn", "show" };
+
+        string newDay = GameProcess.Continue(data, play);
+        CountManager saved = GameProcess.Read<CountManager>(data, "Player/CountManager.json");
+        GameProcess.Edit(data, "Player/CountManager.json", allUsed);
+        string sameDay = GameProcess.Continue(data, play);
+
+        string[] shows = newDay.Split("> show").Skip(1).ToArray();
+        Assert.Contains("今天的第 1 个连环任务是:", shows[0]);
+        Assert.Contains("adxCountTxt \"0 / 5\"", shows[1]);
+        Assert.Contains("AttackPanel", shows[2]);
+        Assert.Equal(DateTime.Today, saved.day);
+        Assert.Equal(1, saved.adxDoneCount);
+        Assert.Equal(0, saved.getSkyGlod + saved.ztaskDoneCount);
+        Assert.Contains("今天的任务做完了哦!", sameDay);
+        Assert.Contains("今日挑战次数已用完", sameDay);
     }
 }

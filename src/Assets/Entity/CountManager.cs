@@ -1,3 +1,5 @@
+using System;
+
 /// <summary>
 /// 次数管理实体类
 /// </summary>
@@ -13,4 +15,6 @@ public class CountManager
     //连环任务次数
     public int ztaskCount { get; set; }
     public int ztaskDoneCount { get; set; }
+    //这些次数所属的日期
+    public DateTime day { get; set; }
 }

@@ -824,6 +824,12 @@ public class GameData : MonoBehaviour
     public void LoadCountManager()
     {
         cmEntity = fu.ReadCountManager();
+        //新的一天: 每日次数重新开始
+        if (cmEntity.day != DateTime.Today)
+        {
+            cmEntity = CountManagerUtils.GetInstance().InitADEnemy();
+            SaveCountManager();
+        }
     }
 
     /// <summary>

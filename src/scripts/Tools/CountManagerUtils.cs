@@ -1,3 +1,5 @@
+using System;
+
 /// <summary>
 /// 次数管理工具类
 /// </summary>
@@ -24,7 +26,8 @@ public class CountManagerUtils
             getSkyGlod = 0,
             taskDoneCount = 0,
             ztaskCount = 5,
-            ztaskDoneCount = 0
+            ztaskDoneCount = 0,
+            day = DateTime.Today
         };
     }
 }

@@ -31,6 +31,7 @@ public class ADXAttack : MonoBehaviour
 			thisPanel.SetActive(false);
 			attackPanel.SetActive(true);
 			GameData.Instance.cmEntity.adxDoneCount++;
+			GameData.Instance.SaveCountManager();
 			btnTxt.text = "挑战" + num;
 			adxCountTxt.text = GameData.Instance.cmEntity.adxDoneCount + " / " + GameData.Instance.cmEntity.adxCount;
 		}
