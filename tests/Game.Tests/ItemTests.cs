@@ -54,8 +54,9 @@ public class ItemTests
         Assert.Contains("SilverTxt \"20\"", last);
         Assert.DoesNotContain("Slot(Clone)", last);
         Assert.Empty(Files(data, 0));
-        Assert.Equal(35, GameProcess.Read<PlayerDataEntity>(data, "Player/Player.json").ak);
-        Assert.Equal(20, GameProcess.Read<PlayerDataEntity>(data, "Player/Player.json").silver);
+        PlayerDataEntity player = GameProcess.Read<PlayerDataEntity>(data, "Player/Player.json");
+        Assert.Equal(35, player.ak);
+        Assert.Equal(20, player.silver);
     }
 
     [Theory]
