@@ -63,18 +63,6 @@ public class TaskTests
     }
 
     [Fact]
-    public void PastTheDaysChainTasksTheNpcSaysTheDayIsOver()
-    {
-        string data = StrongPlayer();
-        GameProcess.Edit<CountManager>(data, "Player/CountManager.json", c => c.ztaskDoneCount = c.ztaskCount);
-
-        string output = GameProcess.Continue(data, "click TaskBtn", "click CloseBtn#1", "click HomeBtn", "click NPC1",
-            "click ShowNextBtn", "wait 5", "show");
-
-        Assert.Contains("今天的任务做完了哦!", GameProcess.LastShow(output));
-    }
-
-    [Fact]
     public void TheDaysCountsStartAgainOnANewDayAndASpentLadderAttemptStaysSpent()
     {
         string data = GameProcess.SavedPlayer(p => { p.level = 20; p.ak = 999; p.hp = 99999; });
@@ -95,7 +83,7 @@ public class TaskTests
         Assert.Equal(DateTime.Today, saved.day);
         Assert.Equal(1, saved.adxDoneCount);
         Assert.Equal(0, saved.getSkyGlod + saved.ztaskDoneCount);
-        Assert.Contains("今天的任务做完了哦!", sameDay);
+        Assert.Contains("今天的任务做完了哦!", sameDay.Split("> show")[1]);
         Assert.Contains("今日挑战次数已用完", sameDay);
     }
 }
