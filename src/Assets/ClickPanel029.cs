@@ -124,6 +124,7 @@ public class ClickPanel029 : MonoBehaviour
 
       
 
+        int left = panel000.transform.childCount; // Destroy 到帧末才生效 , 自己数留下的子物体
         for (int i = 0; i < panel000.transform.childCount; i++)
         {
 
@@ -133,10 +134,11 @@ public class ClickPanel029 : MonoBehaviour
             if (!panel000.transform.GetChild(i).gameObject.activeSelf)
             {
                 Destroy(panel000.transform.GetChild(i).gameObject);
+                left--;
             }
         }
 
-        if (panel000.transform.childCount == 1)
+        if (left == 1)
         {
             CreateNewEnemys();
         }

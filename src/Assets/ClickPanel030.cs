@@ -125,6 +125,7 @@ public class ClickPanel030 : MonoBehaviour
 
 
 
+        int left = panel000.transform.childCount; // Destroy 到帧末才生效 , 自己数留下的子物体
         for (int i = 0; i < panel000.transform.childCount; i++)
         {
 
@@ -134,10 +135,11 @@ public class ClickPanel030 : MonoBehaviour
             if (!panel000.transform.GetChild(i).gameObject.activeSelf)
             {
                 Destroy(panel000.transform.GetChild(i).gameObject);
+                left--;
             }
         }
 
-        if (panel000.transform.childCount == 1)
+        if (left == 1)
         {
             CreateNewEnemys();
         }

@@ -42,6 +42,21 @@ public class FightTests
     }
 
     [Fact]
+    public void AMapWhoseEnemiesAreAllBeatenSpawnsNewOnesWhenItShowsAgain()
+    {
+        string data = GameProcess.SavedPlayer(p => { p.hp = 1000000; p.ak = 100000; });
+        var commands = new System.Collections.Generic.List<string> { "click WorldBtn", "click Map000" };
+        foreach (string enemy in new[] { "enemy001", "enemy002", "enemy003" })
+            for (int i = 0; i < 10; i++) commands.AddRange(new[] { "click " + enemy + "(Clone)", "wait 5", "click OkBtn" });
+        commands.Add("show");
+
+        string output = GameProcess.Continue(data, commands.ToArray());
+
+        Assert.True(Count(output, "> click OkBtn\n(?!no active)") >= 10);
+        Assert.NotEqual(0, Count(GameProcess.LastShow(output), @"\n        enemy00[123]\(Clone\) \[click\]"));
+    }
+
+    [Fact]
     public void ClickingAMapEnemyFightsItAndAWinPaysExpSilverAndDropsAndLevelsUp()
     {
         string data = GameProcess.NewDataPath();

@@ -123,15 +123,17 @@ public class ClickPanel009 : MonoBehaviour
             GameData.Instance.SetCurrEnemyByMap(null);
         }
         // 删除正在战斗的
+        int left = panel000.transform.childCount; // Destroy 到帧末才生效 , 自己数留下的子物体
         for (int i = 0; i < panel000.transform.childCount; i++)
         {
             if (panel000.transform.childCount == 0) break;
             if (!panel000.transform.GetChild(i).gameObject.activeSelf)
             {
                 Destroy(panel000.transform.GetChild(i).gameObject);
+                left--;
             }
         }
-        if (panel000.transform.childCount == 1)
+        if (left == 1)
         {
             // 重新创建
             CreateNewEnemys();

@@ -100,6 +100,7 @@ public class ClickPanel008 : MonoBehaviour
             currEnemy.gameObject.SetActive(true);
             GameData.Instance.SetCurrEnemyByMap(null);
         }
+        int left = panel000.transform.childCount; // Destroy 到帧末才生效 , 自己数留下的子物体
         for (int i = 0; i < panel000.transform.childCount; i++)
         {
             if (panel000.transform.childCount == 0) break;
@@ -107,9 +108,10 @@ public class ClickPanel008 : MonoBehaviour
             if (!panel000.transform.GetChild(i).gameObject.activeSelf)
             {
                 Destroy(panel000.transform.GetChild(i).gameObject);
+                left--;
             }
         }
-        if (panel000.transform.childCount == 1)
+        if (left == 1)
         {
             CreateNewEnemys();
         }

@@ -76,15 +76,19 @@ public class ClickPanel000 : MonoBehaviour
         }
 
 
+        var left = panel000.transform.childCount; // Destroy 到帧末才生效 , 自己数留下的子物体
         for (var i = 0; i < panel000.transform.childCount; i++)
         {
             if (panel000.transform.childCount == 0)
                 break;
             if (!panel000.transform.GetChild(i).gameObject.activeSelf)
+            {
                 Destroy(panel000.transform.GetChild(i).gameObject);
+                left--;
+            }
         }
 
-        if (panel000.transform.childCount == 1) CreateNewEnemys();
+        if (left == 1) CreateNewEnemys();
     }
 
 

@@ -106,6 +106,7 @@ public class ClickPanel034 : MonoBehaviour
             go.gameObject.SetActive(true);
             GameData.Instance.SetCurrEnemyByMap(null);
         }
+        int left = panel000.transform.childCount; // Destroy 到帧末才生效 , 自己数留下的子物体
         for(int i = 0; i < panel000.transform.childCount; i++)
         {
             if (panel000.transform.childCount == 0)
@@ -115,10 +116,11 @@ public class ClickPanel034 : MonoBehaviour
             if (!panel000.transform.GetChild(i).gameObject.activeSelf)
             {
                 Destroy(panel000.transform.GetChild(i).gameObject);
+                left--;
             }
         }
 
-        if (panel000.transform.childCount == 1)
+        if (left == 1)
         {
             CreateNewEnemys();
         }

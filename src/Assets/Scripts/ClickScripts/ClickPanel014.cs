@@ -113,6 +113,7 @@ public class ClickPanel014 : MonoBehaviour
 
         }
 
+        var left = panel000.transform.childCount; // Destroy 到帧末才生效 , 自己数留下的子物体
         for (var i = 0; i < panel000.transform.childCount; i++)
         {
 			if (panel000.transform.childCount == 0)
@@ -122,10 +123,11 @@ public class ClickPanel014 : MonoBehaviour
 			if (!panel000.transform.GetChild(i).gameObject.activeSelf)
 			{
 				Destroy(panel000.transform.GetChild(i).gameObject);
+				left--;
 			}
 		}
 
-        if (panel000.transform.childCount == 1)
+        if (left == 1)
         {
 			CreateNewEnemys();
 		}

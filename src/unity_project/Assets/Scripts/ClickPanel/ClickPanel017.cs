@@ -103,6 +103,7 @@ public class ClickPanel017 : MonoBehaviour
             GameData.Instance.SetCurrEnemyByMap(null);
         }
         //移除掉已不使用了的enemy
+        int left = panel000.transform.childCount; // Destroy 到帧末才生效 , 自己数留下的子物体
         for (int i = 0; i < panel000.transform.childCount; i++)
         {
             if (panel000.transform.childCount == 0)
@@ -113,10 +114,11 @@ public class ClickPanel017 : MonoBehaviour
             if (!item.activeSelf)
             {
                 Destroy(item.gameObject);
+                left--;
             }
         }
 
-        if (panel000.transform.childCount == 1)
+        if (left == 1)
         {//只有一個顯示訊息用的預設值
             CreateNewEnemys();
         }

@@ -38,7 +38,7 @@ public class ClickPanel018 : MonoBehaviour
             {
                 CreateNewEnemy001();
             }
-            else if (UnityEngine.Random.Range(0, enemyCount) <= 6)
+            else if (num <= 6)
             {
                 CreateNewEnemy002();
             }
@@ -120,6 +120,7 @@ public class ClickPanel018 : MonoBehaviour
             GameData.Instance.SetCurrEnemyByMap(null);
         }
         //移除掉已不使用了的enemy
+        int left = panel000.transform.childCount; // Destroy 到帧末才生效 , 自己数留下的子物体
         for (int i = 0; i < panel000.transform.childCount; i++)
         {
             if (panel000.transform.childCount == 0)
@@ -130,10 +131,11 @@ public class ClickPanel018 : MonoBehaviour
             if (!item.activeSelf)
             {
                 Destroy(item.gameObject);
+                left--;
             }
         }
 
-        if (panel000.transform.childCount == 1)
+        if (left == 1)
         {//只有一個顯示訊息用的預設值
             CreateNewEnemys();
         }
