@@ -23,7 +23,7 @@ internal static partial class MainScene
         gameData.SelSprite = Ui.Sprite("UI/Sel");
         gameData.DisSprite = Ui.Sprite("UI/Dis");
         Ui.Node<Camera>("Main Camera", null).gameObject.AddComponent<CameraScript>();
-        canvas = Ui.Node("Canvas", null).transform;
+        canvas = Ui.Node<Canvas>("Canvas", null).transform;
 
         itemManager = Ui.Node<ItemManager>("ItemManager", canvas);
         itemManager.slotPrefab = SlotPrefab<Slot>(s => s.OnClick);

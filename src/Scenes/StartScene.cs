@@ -8,7 +8,7 @@ internal static class StartScene
 {
     public static void Build()
     {
-        Transform canvas = Ui.Node("Canvas", null).transform;
+        Transform canvas = Ui.Node<Canvas>("Canvas", null).transform;
         SceneControl sc = Ui.Node<SceneControl>("SceneControl", canvas);
         sc.uiPanel = Ui.Node("UiPanel", canvas);
         Ui.Text("TitleTxt", sc.uiPanel.transform, "梦之客");

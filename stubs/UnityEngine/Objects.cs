@@ -139,6 +139,8 @@ namespace UnityEngine
         public float orthographicSize { get; set; } = 5f;
     }
 
+    public class Canvas : Behaviour { }
+
     public class MonoBehaviour : Behaviour
     {
         internal bool awoken, live, started;
