@@ -80,6 +80,7 @@ public class ItemUseManager : MonoBehaviour {
         Debug.Log(txt);
         showTxt.gameObject.SetActive(true);
         FlyTo(showTxt);
+        StopAllCoroutines();
         StartCoroutine("SetTxtActive");
     }
 

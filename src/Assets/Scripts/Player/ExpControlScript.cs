@@ -71,6 +71,7 @@ public class ExpControlScript : MonoBehaviour
     }
     public void AddExpTime(int time)
     {
+        if (totalTime < 0) totalTime = 0;
         if (totalTime + time >= maxTotalTime)
         {
             totalTime = maxTotalTime;

@@ -32,6 +32,7 @@ public class DlalogSystem : MonoBehaviour
             Destroy(this);
             return;
         }
+        ds = this;
         index = 0;
         textFinished = true;
         leftImage.sprite = face01;
@@ -118,7 +119,7 @@ public class DlalogSystem : MonoBehaviour
     {
         textFinished = false;
         showText.text = "";
-        switch (textList[index].Contains("Z"))
+        switch (textList[index].StartsWith("Z"))
         {
             case true:
                 leftImage.gameObject.SetActive(true);//换头像
