@@ -118,6 +118,7 @@ public class MainScript : MonoBehaviour {
 		ps.isAttack = false;
 		totalTime    = 1;
 		intervalTime = 1;
+		isEnd        = false;
 	}
 	
 	
@@ -187,6 +188,7 @@ public class MainScript : MonoBehaviour {
 		}
 		else {
 			if (!isEnd) {
+				isEnd = true;
 				if (ps.isDead) {
 					p.SetActive(false);
 					GameData.Instance.SetDesEnemy(e);

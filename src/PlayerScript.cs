@@ -56,7 +56,6 @@ public class PlayerScript : PersonObject {
 			pce.hpN                = pce.initHPN;
 			playerHPN.text       = pce.hpN.ToString ();
 			playerSliderN.value = pce.hpN;
-			GoBack ();
 		}
 		else {
 			DoAttack (target);
@@ -110,8 +109,8 @@ public class PlayerScript : PersonObject {
 			pce.hp             += val;
 		}
 		else {
+			d                  =  (int)(playerSlider.maxValue - playerSlider.value);
 			playerSlider.value = playerSlider.maxValue;
-			d                  =  (int)(playerSlider.value + val - playerSlider.maxValue);
 			pce.hp             = playerSlider.maxValue;
 		}
 		playerHP.text = pce.hp + " / " + playerSlider.maxValue;
@@ -130,8 +129,8 @@ public class PlayerScript : PersonObject {
 			pce.hp             += val;
 		}
 		else {
+			dificHp            =  (int)(playerSlider.maxValue - playerSlider.value);
 			playerSlider.value = playerSlider.maxValue;
-			dificHp            =  (int)(playerSlider.value + val - playerSlider.maxValue);
 			pce.hp             = playerSlider.maxValue;
 		}
 
@@ -237,8 +236,7 @@ public class PlayerScript : PersonObject {
 	public override void GoBack () {
 		transform.position = Vector3.MoveTowards (transform.position, srcPos, Vector3.Distance (transform.position, srcPos));
 		es.isAttack        = true;
-		pce.hpN += GameData.Instance.playerAddHPN;
-		playerHPN.text = pce.hpN.ToString();
+		AddHPN (GameData.Instance.playerAddHPN);
 		GameData.Instance.playerAddHPN = 0;
 	}
 

@@ -124,6 +124,40 @@ public class FightTests
     }
 
     [Fact]
+    public void AnEnemysSkillPlaysOutBeforeThePlayerAnswers()
+    {
+        string data = GameProcess.SavedPlayer(p => { p.hp = 100000; p.ak = 1; });
+        string[] waits = Enumerable.Range(0, 40).SelectMany(i => new[] { "wait 0.1", "show" }).ToArray();
+
+        string[] shows = Shows(GameProcess.Continue(data, new[] { "click WorldBtn", "click Map000", "click enemy001(Clone)" }.Concat(waits).ToArray()));
+
+        // 野兔第4次出手怒气已满放出技能, 玩家等技能动画放完才还手
+        int cast = Array.FindIndex(shows, s => s.Contains("enemySkillTxt \"猛击\""));
+        Func<int, string> hp = i => Regex.Match(shows[i], "\n    et \"(\\d+)").Groups[1].Value;
+        Assert.Equal(hp(cast - 1), hp(cast));
+        Assert.NotEqual(hp(cast), hp(cast + 5));
+    }
+
+    [Fact]
+    public void ASkillOfFixedAndPercentDamageWithoutACoefficientHits()
+    {
+        // 破军斩改为固定50点加敌方气血10%的伤害
+        string data = GameProcess.SavedPlayer(p =>
+        {
+            p.initHPN = 100; p.bob = 0; p.zoz = 0;
+            p.skills[0].skillactions[0].damageCoe = 0;
+            p.skills[0].skillactions[0].fixedNumber = 50;
+            p.skills[0].skillactions[0].finxedPerc = 0.1f;
+        });
+
+        string show = GameProcess.LastShow(GameProcess.Continue(data, "click WorldBtn", "click Map000", "click enemy001(Clone)", "wait 2.5", "show"));
+
+        int hp = (int)Math.Floor(Enemy("Enemy001").hp * Content.AD_BAS_RATIO);
+        Assert.Contains("playSkillTxt \"破军斩\"", show);
+        Assert.Contains("et \"" + (hp - 50 - hp / 10) + " / " + hp + "\"", show);
+    }
+
+    [Fact]
     public void ADungeonChecksLevelAndTicketThenFightsItsEnemiesInTurnAndPaysAtTheEnd()
     {
         string data = GameProcess.SavedPlayer(p => { p.level = 10; p.nextExp = 100000; p.hp = 100000; p.ak = 5000; });

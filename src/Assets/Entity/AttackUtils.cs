@@ -96,7 +96,7 @@ public class AttackUtils
         SkillAction attackAct = null;
         foreach (SkillAction sa in saList)
         {
-            if (sa.damageCoe > 0)
+            if (sa.damageCoe > 0 || sa.fixedNumber > 0 || sa.finxedPerc > 0)
             {
                 attackAct = sa;
             }
@@ -198,7 +198,7 @@ public class AttackUtils
         SkillAction attackAct = null;
         foreach (SkillAction sa in saList)
         {
-            if (sa.damageCoe > 0)
+            if (sa.damageCoe > 0 || sa.fixedNumber > 0 || sa.finxedPerc > 0)
             {
                 attackAct = sa;
             }
@@ -648,8 +648,8 @@ public class AttackUtils
 
         Sequence seq = DOTween.Sequence();
 
-        Tweener tsa = transform.DOLocalMoveY((transform.position.y - 90), 0.3f);
-        Tweener kaa = transform.DOLocalMoveY((transform.position.y - 100), 0.3f);
+        Tweener tsa = transform.DOLocalMoveY((transform.localPosition.y - 90), 0.3f);
+        Tweener kaa = transform.DOLocalMoveY((transform.localPosition.y - 100), 0.3f);
 
         Tweener kab = graphic.DOColor(new Color(color.r, color.g, color.b, 1f), 0.3f);
         Tweener kac = graphic.DOColor(new Color(color.r, color.g, color.b, 0f), 0.3f);
@@ -670,8 +670,8 @@ public class AttackUtils
 
         Sequence seq = DOTween.Sequence();
 
-        Tweener tsa = transform.DOLocalMoveY((transform.position.y + 50), 0.5f);
-        Tweener kaa = transform.DOLocalMoveY((transform.position.y + 100), 0.5f);
+        Tweener tsa = transform.DOLocalMoveY((transform.localPosition.y + 50), 0.5f);
+        Tweener kaa = transform.DOLocalMoveY((transform.localPosition.y + 100), 0.5f);
 
         Tweener kab = graphic.DOColor(new Color(color.r, color.g, color.b, 1f), 0.5f);
         Tweener kac = graphic.DOColor(new Color(color.r, color.g, color.b, 0f), 0.5f);

@@ -121,7 +121,6 @@ public class EnemyScript : PersonObject
         {
             DoMAttack(target);
             ece.hpN = 0;
-            GoBack();
         }
         else
         {
@@ -239,8 +238,8 @@ public class EnemyScript : PersonObject
         }
         else
         {
+            sub = (int)(enemySlider.maxValue - enemySlider.value);
             enemySlider.value = enemySlider.maxValue;
-            sub = (int)(enemySlider.value + val - enemySlider.maxValue);
             ece.hp = enemySlider.maxValue;
         }
         enemyHP.text = ece.hp + " / " + enemySlider.maxValue;
