@@ -96,8 +96,8 @@ public class ItemUseManager : MonoBehaviour {
         c.a = 0f;
         graphic.color = c;
         var sq = DOTween.Sequence();
-        var move1 = transform.DOLocalMoveY(transform.position.y + 50, 0.5f);
-        var move2 = transform.DOLocalMoveY(transform.position.y + 100, 0.5f);
+        var move1 = transform.DOLocalMoveY(transform.localPosition.y + 50, 0.5f);
+        var move2 = transform.DOLocalMoveY(transform.localPosition.y + 100, 0.5f);
         var colorUp = graphic.DOColor(new Color(c.r, c.g, c.b, 1f), 0.5f);
         var colorDown = graphic.DOColor(new Color(c.r, c.g, c.b, 0f), 0.5f);
         sq.Append(move1);
