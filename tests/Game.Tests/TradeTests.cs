@@ -117,6 +117,32 @@ public class TradeTests
         Assert.Equal(1000, GameProcess.Read<PlayerDataEntity>(data, "Player/Player.json").silver);
     }
 
+    [Fact]
+    public void AFullEquipmentBagTakesNoPriceForARedItemOrACraftedItem()
+    {
+        string data = GameProcess.SavedPlayer(p => { p.resolve = 120; p.glod = 1000; p.silver = 1000; });
+        PutProp(data, 14, 3);
+        PutProp(data, 22, 5);
+        JObject white = JObject.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources/Items/Item201.json")));
+        for (int code = 4; code < Content.BAG_EQUIP_COUNT; code++)
+        {
+            white["itemCode"] = code;
+            File.WriteAllText(Path.Combine(data, "Item/EquipItem/Item201_" + code + ".json"), SecurityHelper.AESEncrypt(white.ToString(), Content.KEY));
+        }
+
+        string output = GameProcess.Continue(data, "click RedBtn", "click ConvertRedSlot(Clone)#1", "click RedShopBtn",
+            "click RedGlodBtn", "show", "click CloseBtn", "click MakeBtn", "click MakeSlot(Clone)#1", "click MakeItemBtn", "show");
+
+        Assert.Contains("背包已满 , 装备获取失败!", output);
+        Assert.DoesNotContain("成功", output);
+        Assert.Contains("RedSoulTxt \"120\"", output);
+        Assert.Contains("glodTxt \"1000\"", output);
+        Assert.Contains("srcsTxt \"玄铁: 3 / 3 / 兽皮: 5 / 2 / \"", GameProcess.LastShow(output));
+        PlayerDataEntity player = GameProcess.Read<PlayerDataEntity>(data, "Player/Player.json");
+        Assert.Equal((120, 1000, 1000), (player.resolve, player.glod, player.silver));
+        Assert.Equal(3, GameProcess.Read<Item>(data, "Item/PropItem/Item14.json").itemCount);
+    }
+
     /// <summary>Puts count of a catalogue prop into the saved prop bag.</summary>
     static void PutProp(string data, int id, long count)
     {

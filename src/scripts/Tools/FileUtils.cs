@@ -20,7 +20,7 @@ public class FileUtils : MonoBehaviour {
     private FileUtils() {
     }
     public static FileUtils GetInstance() {
-        if (Instance == null) {
+        if ((object)Instance == null) {
             Instance = new FileUtils();
             InitDir();
             if (!File.Exists(playerPath + "/Player.json")) {
@@ -722,7 +722,10 @@ public class FileUtils : MonoBehaviour {
         }
     }
     public Item ReadItem(int itemID) {
-        string path = FileUtils.itemPath + "/Item" + itemID + ".json";
+        string path = FileUtils.itemPropPath + "/Item" + itemID + ".json";
+        if (!File.Exists(path)) {
+            path = FileUtils.itemRingPath + "/Item" + itemID + ".json";
+        }
         if (!File.Exists(path)) {
             return null;
         }

@@ -117,6 +117,11 @@ public class MakePanelInit : MonoBehaviour
                 return;
             }
         }
+        Item item = ItemManager.im.AddItemByID(currMake.itemId, 1);
+        if (!ItemManager.im.AddItemToBag(item))
+        {
+            return;
+        }
         player.glod -= currMake.glod;
         player.silver -= currMake.silver;
         player.resolve -= currMake.resolve;
@@ -129,12 +134,8 @@ public class MakePanelInit : MonoBehaviour
                 case 2: GameData.Instance.DelItem(bagItem); break;
             }
         }
-        Item item = ItemManager.im.AddItemByID(currMake.itemId, 1);
-        if (ItemManager.im.AddItemToBag(item))
-        {
-            GameData.Instance.SaveItem(item);
-            ItemUseManager.ium.ShowTxt("合成成功: " + item.itemName);
-        }
+        GameData.Instance.SaveItem(item);
+        ItemUseManager.ium.ShowTxt("合成成功: " + item.itemName);
         GameData.Instance.SavePlayerData();
         ItemUseManager.ium.UpdateTopData();
         ShowMakeSrcs(GameData.Instance.GetItemByID(currMake.itemId));

@@ -52,10 +52,7 @@ public class ItemManager : MonoBehaviour {
 
     Item GetItemByID(string itemName) {
         Item item = Resources.Load<Item>("Items/" + itemName);
-        if (item.itemType == 1) {
-            item = item.clone();
-        }
-        return item;
+        return item.clone();
     }
 
     public void ClearSuccessPanelItems()
@@ -163,7 +160,7 @@ public class ItemManager : MonoBehaviour {
     }
 
     internal void UpdateEquipBagItem(Item item) {
-        Item tmpItem = equipBag.bagDic.ContainsKey(item.itemID) ? equipBag.bagDic[item.itemID] : null;
+        Item tmpItem = equipBag.bagDic.ContainsKey(item.itemCode) ? equipBag.bagDic[item.itemCode] : null;
         if(tmpItem != null) {
             tmpItem.itemCount = item.itemCount;
             FileUtils.Instance.WriteItem(tmpItem);
@@ -251,8 +248,8 @@ public class ItemManager : MonoBehaviour {
             case "Ring":
                 tmpBag = ringBag; break;
         }
-        Item tmoItem = tmpBag.bagDic[item.itemID];
-        tmpBag.bagDic.Remove(tmoItem.itemID);
+        Item tmoItem = GameData.Instance.FindItemByBag(tmpBag, item);
+        tmpBag.bagDic.Remove(tmoItem.itemType == 1 ? tmoItem.itemCode : tmoItem.itemID);
         FileUtils.Instance.DelFileByItem(tmoItem);
     }
 
@@ -266,7 +263,7 @@ public class ItemManager : MonoBehaviour {
             case "Ring":
                 tmpBag = ringBag; break;
         }
-        Item tmpItem = tmpBag.bagDic.ContainsKey(item.itemID) ? tmpBag.bagDic[item.itemID] : null;
+        Item tmpItem = GameData.Instance.FindItemByBag(tmpBag, item);
         if (tmpItem != null) {
             tmpItem.itemCount--;
             FileUtils.Instance.WriteItem(tmpItem);

@@ -120,13 +120,13 @@ public class ConvertPanel : MonoBehaviour
             ItemUseManager.ium.ShowTxt("任务积分不足 , 不能兑换");
             return;
         }
-        if(currShop.mark > 0)
-        {
-            player.taskMark -= currShop.mark;
-        }
         Item item = ItemManager.im.AddItemByID(currShop.itemID, 1);       
         if (ItemManager.im.AddItemToBag(item)) //如果有空余背包可以塞入
         {
+            if(currShop.mark > 0)
+            {
+                player.taskMark -= currShop.mark;
+            }
             GameData.Instance.SaveItem(item);
             GameData.Instance.SavePlayerData();
             ItemUseManager.ium.ShowTxt("商品兑换成功");

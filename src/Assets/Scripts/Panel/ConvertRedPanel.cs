@@ -122,13 +122,13 @@ public class ConvertRedPanel : MonoBehaviour
             ItemUseManager.ium.ShowTxt("金币数量不足 , 不能兑换");
             return;
         }
-        if (currShop.glod > 0)
-        {
-            player.glod -= currShop.glod;
-        }
         Item item = GameData.Instance.GetItemByID(currShop.itemID, 4);
         if (ItemManager.im.AddItemToBag(item)) //如果有空余背包可以塞入
         {
+            if (currShop.glod > 0)
+            {
+                player.glod -= currShop.glod;
+            }
             GameData.Instance.SaveItem(item);
             GameData.Instance.SavePlayerData();
             ItemUseManager.ium.ShowTxt("商品购买成功");
@@ -154,13 +154,13 @@ public class ConvertRedPanel : MonoBehaviour
             ItemUseManager.ium.ShowTxt("红魂数量不足 , 不能兑换");
             return;
         }
-        if (currShop.red > 0)
-        {
-            player.resolve -= currShop.red;
-        }
         Item item = GameData.Instance.GetItemByID(currShop.itemID, 4);
         if (ItemManager.im.AddItemToBag(item)) //如果有空余背包可以塞入
         {
+            if (currShop.red > 0)
+            {
+                player.resolve -= currShop.red;
+            }
             GameData.Instance.SaveItem(item);
             GameData.Instance.SavePlayerData();
             ItemUseManager.ium.ShowTxt("商品兑换成功");

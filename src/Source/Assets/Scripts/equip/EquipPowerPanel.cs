@@ -69,7 +69,7 @@ public class EquipPowerPanel:MonoBehaviour{
         bool flayer = true;
         if (key > 0)
         {
-            flayer = 10 - key >= UnityEngine.Random.Range(1,10);
+            flayer = 10 - key >= UnityEngine.Random.Range(1,11);
         }
         if (flayer)
         {
@@ -129,7 +129,7 @@ public class EquipPowerPanel:MonoBehaviour{
         bool flayer = true;
         if (key > 0)
         {
-            flayer = 10 - key >= UnityEngine.Random.Range(1, 10);
+            flayer = 10 - key >= UnityEngine.Random.Range(1, 11);
         }
         if (flayer)
         {

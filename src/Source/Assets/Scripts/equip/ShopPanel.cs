@@ -136,15 +136,15 @@ public class ShopPanel : MonoBehaviour {
             ItemUseManager.ium.ShowTxt("金币不足");
             return;
         }
-        //金币
-        if (currShop.glod > 0)
-        {
-            playData.glod -= currShop.glod;
-        }
         //添加放入背包
         Item item = ItemManager.im.AddItemByID(currShop.itemID, currShop.count);
         if (ItemManager.im.AddItemToBag(item))
         {
+            //金币
+            if (currShop.glod > 0)
+            {
+                playData.glod -= currShop.glod;
+            }
             GameData.Instance.SaveItem(item);
             GameData.Instance.SavePlayerData();
             ItemUseManager.ium.ShowTxt("商品购买成功");
