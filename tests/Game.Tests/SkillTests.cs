@@ -132,12 +132,22 @@ public class SkillTests
         built.skillUseCount[0].skillAttrType = 1;
         built.skillUseCount[0].skillCount = 3;
         built.skillUseCount[0].useMgr = new Dictionary<int, int> { { 901, 2 }, { 903, 1 } };
-        string data = GameProcess.SavedPlayer(p => { p.level = 20; p.glod = 100; p.skills.Add(built); });
+        string data = GameProcess.SavedPlayer(p => { p.level = 20; p.glod = 200; p.skills.Add(built); });
         GameProcess.Edit<SkillEntity>(data, DiySkill, s => { s.skillactions = built.skillactions; s.skillUseCount = built.skillUseCount; });
+        // 第二个自创技能只激活了第二颗属性星
+        GameProcess.Edit<SkillEntity>(data, "Skill/Skill/EmptySkill02.json", s =>
+        {
+            s.skillactions[1].isAct = true;
+            s.skillactions[1].damageCoe = 0.2f;
+            s.skillUseCount[1].skillAttrType = 1;
+            s.skillUseCount[1].skillCount = 2;
+            s.skillUseCount[1].useMgr = new Dictionary<int, int> { { 903, 2 } };
+        });
         File.Delete(Path.Combine(data, "Item/RingItem/Item903.json"));
 
         string output = GameProcess.Continue(data, "click SkillBtn", "click Skill6", "click BuildBtn",
-            "click ResetBtn", "click ResetOkBtn", "show", "click ResetBtn", "click ResetOkBtn");
+            "click ResetBtn", "click ResetOkBtn", "click Skill7", "click ResetBtn", "click ResetOkBtn", "show",
+            "click ResetBtn", "click ResetOkBtn");
 
         Assert.Contains("自创技能自创技能一已重置 , 并返还所有碎片!", output);
         Assert.Contains("金币不足!", output);
@@ -145,11 +155,14 @@ public class SkillTests
         Assert.Contains("GlodTxt \"0\"", shown);
         Assert.Contains("Skill6Txt \"自创技能一\"\n      SkillImage <Dis> [button]", shown);
         Assert.Equal(18, GameProcess.Read<Item>(data, "Item/RingItem/Item901.json").itemCount);
-        Assert.Equal(1, GameProcess.Read<Item>(data, "Item/RingItem/Item903.json").itemCount);
+        Assert.Equal(3, GameProcess.Read<Item>(data, "Item/RingItem/Item903.json").itemCount);
         SkillEntity skill = GameProcess.Read<SkillEntity>(data, DiySkill);
         Assert.Equal(0f, skill.skillactions[0].damageCoe);
         Assert.Equal(0, skill.skillUseCount[0].skillAttrType);
         Assert.Empty(skill.skillUseCount[0].useMgr);
+        SkillEntity second = GameProcess.Read<SkillEntity>(data, "Skill/Skill/EmptySkill02.json");
+        Assert.Equal(0f, second.skillactions[1].damageCoe);
+        Assert.Empty(second.skillUseCount[1].useMgr);
         PlayerDataEntity player = GameProcess.Read<PlayerDataEntity>(data, "Player/Player.json");
         Assert.Equal(0, player.glod);
         Assert.Equal(new[] { 1 }, player.skills.Select(s => s.skillID));

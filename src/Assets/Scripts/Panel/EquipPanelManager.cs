@@ -355,6 +355,10 @@ public class EquipPanelManager : MonoBehaviour
             FullShowPanel(eitem);
             showEquipPanel.SetActive(true);
         }
+        else
+        {
+            showEquipPanel.SetActive(false);
+        }
         GameData.Instance.DisSelItem(content, item, "Slot(Clone)");
 
     }

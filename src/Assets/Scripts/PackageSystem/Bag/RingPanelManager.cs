@@ -37,9 +37,6 @@ public class RingPanelManager : MonoBehaviour {
 
     public void ResolveItem() {
         if(currSelectItem != null) {
-            //加减技魂
-            myPlayer.resolve += currSelectItem.itemResolve;
-            ItemUseManager.ium.ShowTxt("分解得到:" + currSelectItem.itemResolve + "技魂");
             Item tmpItem = ringBag.bagDic[currSelectItem.itemID];
             switch (ItemManager.im.SubItemByBag(tmpItem, 1)) {
                 case -1:
@@ -55,6 +52,9 @@ public class RingPanelManager : MonoBehaviour {
                     currSelectItem = null;
                     break;
             }
+            //加减技魂
+            myPlayer.resolve += tmpItem.itemResolve;
+            ItemUseManager.ium.ShowTxt("分解得到:" + tmpItem.itemResolve + "技魂");
 
             GameData.Instance.SavePlayerData();
             RefreshBagItem();

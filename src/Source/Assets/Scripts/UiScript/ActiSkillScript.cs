@@ -45,8 +45,6 @@ public class ActiSkillScript : MonoBehaviour {
             ItemUseManager.ium.ShowTxt("没有技能星,无法激活属性");
             return;
         }
-        //激活属性
-        currDescripts[attrType - 1].isAct = true;
         int subNum = ItemManager.im.SubItemByBag(hasItem, 1);
         switch (subNum)
         {
@@ -56,6 +54,8 @@ public class ActiSkillScript : MonoBehaviour {
             //删除
             case 2: GameData.Instance.DelItem(hasItem); break;
         }
+        //激活属性
+        currDescripts[attrType - 1].isAct = true;
         //存储当前skillDescrip
         GameData.Instance.SaveSkillDiyDescript(currDescripts[attrType - 1]);
         GameData.Instance.SaveSkill(currSelSkill);

@@ -27,12 +27,12 @@ public class ResetSkillScript : MonoBehaviour {
         List<SkillDescriptionEntity> actshow =  currSelSkill.skillactions;
        
         int count = 0;
-        //技能特效是否激活
+        //技能特效是否激活 (到最后一颗激活的属性星为止)
         foreach(SkillDescriptionEntity tm in actshow)
         {
             if (tm.isAct)
             {
-                count += 1;
+                count = actshow.IndexOf(tm) + 1;
             }
         }
         for (var t = 0; t< count; t ++)
@@ -66,7 +66,7 @@ public class ResetSkillScript : MonoBehaviour {
         //开始返还属性
         foreach (int key in returnItem.Keys)
         {
-            Item vItem = GameData.Instance.GetItemByID(key);
+            Item vItem = ItemManager.im.GetItemByID(key);
             vItem.itemCount = returnItem[key];
             if(ItemManager.im.AddItemToBag(vItem))
             {
