@@ -160,7 +160,7 @@ public class ItemManager : MonoBehaviour {
     }
 
     internal void UpdateEquipBagItem(Item item) {
-        Item tmpItem = equipBag.bagDic.ContainsKey(item.itemCode) ? equipBag.bagDic[item.itemCode] : null;
+        Item tmpItem = GameData.Instance.FindItemByBag(equipBag, item);
         if(tmpItem != null) {
             tmpItem.itemCount = item.itemCount;
             FileUtils.Instance.WriteItem(tmpItem);
