@@ -21,7 +21,7 @@ public class DlalogSystem : MonoBehaviour
     public Sprite face01, face02;
 
     private bool textFinished;
-    private bool cacelTyping;
+    private bool cancelTyping;
     public Task task;
     public PlayerDataEntity player;
 
@@ -90,13 +90,13 @@ public class DlalogSystem : MonoBehaviour
             index = 0;
             textList.Clear();
         }
-        else if(textFinished && !cacelTyping)
+        else if(textFinished && !cancelTyping)
         {
             StartCoroutine(SetTextUI());
         }
         else if(!textFinished)
         {
-            cacelTyping = !cacelTyping;
+            cancelTyping = !cancelTyping;
         }
     }
 
@@ -104,12 +104,12 @@ public class DlalogSystem : MonoBehaviour
     {
     }
 
-    private void GetTextFormFile(TextAsset _Flie)
+    private void GetTextFromFile(TextAsset file)
     {
         textList.Clear();
         index = 0;
-        string[] lineDate = _Flie.text.Split('\n');
-        foreach (var line in lineDate)
+        string[] lineData = file.text.Split('\n');
+        foreach (var line in lineData)
         {
             textList.Add(line);
         }
@@ -131,14 +131,14 @@ public class DlalogSystem : MonoBehaviour
                 break;
         }
         int letter = 0;
-        while(!cacelTyping&&letter<textList[index].Length-1)
+        while(!cancelTyping&&letter<textList[index].Length-1)
         {
             showText.text += textList[index][letter];
             letter++;
             yield return new WaitForSeconds(textSpeed);
         }
         showText.text = textList[index];
-        cacelTyping = false;
+        cancelTyping = false;
         textFinished = true;
         index++;
     }
