@@ -70,7 +70,7 @@ public class ItemUseManager : MonoBehaviour {
         silver.text = "" + player.silver;
 
         level.text = "等级:" + player.level;
-        exp.text = "经验:" + ((double)player.currexp / (double)player.nextExp * 100f).ToString("F2") + "%";
+        exp.text = "经验:" + ((double)player.currexp / player.nextExp * 100f).ToString("F2") + "%";
     }
 
     public void ShowTxt(string txt) {
