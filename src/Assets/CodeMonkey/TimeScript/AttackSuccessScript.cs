@@ -22,65 +22,65 @@ public class AttackSuccessScript : MonoBehaviour
 	{
 		myPlayer = GameData.Instance.GetPlayerData();
 		ItemManager.im.ClearSuccessPanelItems();
-		long num = 0L;
-		long num2 = 0L;
-		Dictionary<int, int> dictionary = new Dictionary<int, int>();
+		long exp = 0L;
+		long silver = 0L;
+		Dictionary<int, int> drops = new Dictionary<int, int>();
 		EnemyData currEnemyData = GameData.Instance.currEnemyData;
 		if (GameData.Instance.currEnemyType == 1)
 		{
 			foreach (EnemyData currADEnemyData in GameData.Instance.currADEnemyDatas)
 			{
-				num += (int)((float)currADEnemyData.addExp * ((float)currADEnemyData.level / (float)myPlayer.level) * ((float)myPlayer.exp + GameData.Instance.tmpExp));
-				num2 += (int)((float)currADEnemyData.addSilver * ((float)currADEnemyData.level / (float)myPlayer.level) * myPlayer.glodprc);
+				exp += (int)((float)currADEnemyData.addExp * ((float)currADEnemyData.level / (float)myPlayer.level) * ((float)myPlayer.exp + GameData.Instance.tmpExp));
+				silver += (int)((float)currADEnemyData.addSilver * ((float)currADEnemyData.level / (float)myPlayer.level) * myPlayer.glodprc);
 				if (TaskManager.tm != null)
 				{
 					TaskManager.tm.CheckTask(currADEnemyData);
 					TaskManager.tm.CheckZTask(currADEnemyData);
 				}
 			}
-			GameData.Instance.GetItemsByEID(GameData.Instance.currADEnemyDatas[0].id, dictionary);
+			GameData.Instance.GetItemsByEID(GameData.Instance.currADEnemyDatas[0].id, drops);
 		}
 		else if (GameData.Instance.currEnemyType == 2)
 		{
-			foreach (EnemyData currADEnemyData2 in GameData.Instance.currADEnemyDatas)
+			foreach (EnemyData currADEnemyData in GameData.Instance.currADEnemyDatas)
 			{
-				num += (int)((float)currADEnemyData2.addExp * ((float)currADEnemyData2.level / (float)myPlayer.level) * ((float)myPlayer.exp + GameData.Instance.tmpExp));
-				num2 += (int)((float)currADEnemyData2.addSilver * ((float)currADEnemyData2.level / (float)myPlayer.level) * myPlayer.glodprc);
+				exp += (int)((float)currADEnemyData.addExp * ((float)currADEnemyData.level / (float)myPlayer.level) * ((float)myPlayer.exp + GameData.Instance.tmpExp));
+				silver += (int)((float)currADEnemyData.addSilver * ((float)currADEnemyData.level / (float)myPlayer.level) * myPlayer.glodprc);
 				if (TaskManager.tm != null)
 				{
-					TaskManager.tm.CheckTask(currADEnemyData2);
-					TaskManager.tm.CheckZTask(currADEnemyData2);
+					TaskManager.tm.CheckTask(currADEnemyData);
+					TaskManager.tm.CheckZTask(currADEnemyData);
 				}
 			}
-			GameData.Instance.GetItemsByEID(1000, dictionary);
+			GameData.Instance.GetItemsByEID(1000, drops);
 		}
 		else
 		{
-			num += (int)((float)currEnemyData.addExp * ((float)currEnemyData.level / (float)myPlayer.level) * ((float)myPlayer.exp + GameData.Instance.tmpExp));
-			num2 += (int)((float)currEnemyData.addSilver * ((float)currEnemyData.level / (float)myPlayer.level) * myPlayer.glodprc);
-			GameData.Instance.GetItemsByEID(currEnemyData.id, dictionary);
+			exp += (int)((float)currEnemyData.addExp * ((float)currEnemyData.level / (float)myPlayer.level) * ((float)myPlayer.exp + GameData.Instance.tmpExp));
+			silver += (int)((float)currEnemyData.addSilver * ((float)currEnemyData.level / (float)myPlayer.level) * myPlayer.glodprc);
+			GameData.Instance.GetItemsByEID(currEnemyData.id, drops);
 			if (TaskManager.tm != null)
 			{
 				TaskManager.tm.CheckTask(currEnemyData);
 				TaskManager.tm.CheckZTask(currEnemyData);
 			}
 		}
-		if (dictionary.Count > 0)
+		if (drops.Count > 0)
 		{
-			foreach (KeyValuePair<int, int> item in dictionary)
+			foreach (KeyValuePair<int, int> drop in drops)
 			{
-				Item item2 = ItemManager.im.AddItemByID(item.Key, item.Value);
-				ItemManager.im.CreateNewItemToSuccessPanel(item2);
-				if (ItemManager.im.AddItemToBag(item2))
+				Item item = ItemManager.im.AddItemByID(drop.Key, drop.Value);
+				ItemManager.im.CreateNewItemToSuccessPanel(item);
+				if (ItemManager.im.AddItemToBag(item))
 				{
-					GameData.Instance.SaveItem(item2);
+					GameData.Instance.SaveItem(item);
 				}
 			}
 		}
-		expTxt.text = "经验:" + num;
-		glodTxt.text = "金币:" + num2;
-		myPlayer.silver += num2;
-		GameData.Instance.AddPlayerExp(myPlayer, num);
+		expTxt.text = "经验:" + exp;
+		glodTxt.text = "金币:" + silver;
+		myPlayer.silver += silver;
+		GameData.Instance.AddPlayerExp(myPlayer, exp);
 		GameData.Instance.SavePlayerData();
 		GameData.Instance.SetCurrEnemyByMap(null);
 		if (GameData.Instance.currEnemyType == 2)
