@@ -30,8 +30,8 @@ public class AttackSuccessScript : MonoBehaviour
 		{
 			foreach (EnemyData currADEnemyData in GameData.Instance.currADEnemyDatas)
 			{
-				exp += (int)((float)currADEnemyData.addExp * ((float)currADEnemyData.level / (float)myPlayer.level) * ((float)myPlayer.exp + GameData.Instance.tmpExp));
-				silver += (int)((float)currADEnemyData.addSilver * ((float)currADEnemyData.level / (float)myPlayer.level) * myPlayer.glodprc);
+				exp += (int)(currADEnemyData.addExp * ((float)currADEnemyData.level / myPlayer.level) * (myPlayer.exp + GameData.Instance.tmpExp));
+				silver += (int)(currADEnemyData.addSilver * ((float)currADEnemyData.level / myPlayer.level) * myPlayer.glodprc);
 				if (TaskManager.tm != null)
 				{
 					TaskManager.tm.CheckTask(currADEnemyData);
@@ -44,8 +44,8 @@ public class AttackSuccessScript : MonoBehaviour
 		{
 			foreach (EnemyData currADEnemyData in GameData.Instance.currADEnemyDatas)
 			{
-				exp += (int)((float)currADEnemyData.addExp * ((float)currADEnemyData.level / (float)myPlayer.level) * ((float)myPlayer.exp + GameData.Instance.tmpExp));
-				silver += (int)((float)currADEnemyData.addSilver * ((float)currADEnemyData.level / (float)myPlayer.level) * myPlayer.glodprc);
+				exp += (int)(currADEnemyData.addExp * ((float)currADEnemyData.level / myPlayer.level) * (myPlayer.exp + GameData.Instance.tmpExp));
+				silver += (int)(currADEnemyData.addSilver * ((float)currADEnemyData.level / myPlayer.level) * myPlayer.glodprc);
 				if (TaskManager.tm != null)
 				{
 					TaskManager.tm.CheckTask(currADEnemyData);
@@ -56,8 +56,8 @@ public class AttackSuccessScript : MonoBehaviour
 		}
 		else
 		{
-			exp += (int)((float)currEnemyData.addExp * ((float)currEnemyData.level / (float)myPlayer.level) * ((float)myPlayer.exp + GameData.Instance.tmpExp));
-			silver += (int)((float)currEnemyData.addSilver * ((float)currEnemyData.level / (float)myPlayer.level) * myPlayer.glodprc);
+			exp += (int)(currEnemyData.addExp * ((float)currEnemyData.level / myPlayer.level) * (myPlayer.exp + GameData.Instance.tmpExp));
+			silver += (int)(currEnemyData.addSilver * ((float)currEnemyData.level / myPlayer.level) * myPlayer.glodprc);
 			GameData.Instance.GetItemsByEID(currEnemyData.id, drops);
 			if (TaskManager.tm != null)
 			{
