@@ -26,13 +26,13 @@ public class ADXAttack : MonoBehaviour
 			GameData.Instance.currADEnemyData = adxEntity.enemys;
 			GameData.Instance.currMapPanel = thisPanel;
 			GameData.Instance.adxEntity.isMaxAttack = false;
-			int num = ((GameData.Instance.adxEntity.maxLevel <= 3) ? 0 : (GameData.Instance.adxEntity.maxLevel - (GameData.Instance.cmEntity.adxCount - GameData.Instance.cmEntity.adxDoneCount)));
-			GameData.Instance.adxEntity.currLevel = num;
+			int currLevel = ((GameData.Instance.adxEntity.maxLevel <= 3) ? 0 : (GameData.Instance.adxEntity.maxLevel - (GameData.Instance.cmEntity.adxCount - GameData.Instance.cmEntity.adxDoneCount)));
+			GameData.Instance.adxEntity.currLevel = currLevel;
 			thisPanel.SetActive(false);
 			attackPanel.SetActive(true);
 			GameData.Instance.cmEntity.adxDoneCount++;
 			GameData.Instance.SaveCountManager();
-			btnTxt.text = "挑战" + num;
+			btnTxt.text = "挑战" + currLevel;
 			adxCountTxt.text = GameData.Instance.cmEntity.adxDoneCount + " / " + GameData.Instance.cmEntity.adxCount;
 		}
 		else

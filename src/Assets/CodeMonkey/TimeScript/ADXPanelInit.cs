@@ -42,19 +42,19 @@ public class ADXPanelInit : MonoBehaviour
 			GameData.Instance.SaveADXEntityData();
 		}
 		titleTxt.text = string.Format("当前最高{0}关", adxEntity.maxLevel);
-		string text = "当前关挑战:\r\n\r\n";
-		foreach (string item in adxEntity.enemysDes)
+		string des = "当前关挑战:\r\n\r\n";
+		foreach (string enemyDes in adxEntity.enemysDes)
 		{
-			text = text + item + "\r\n\r\n";
+			des = des + enemyDes + "\r\n\r\n";
 		}
-		desTxt.text = text;
+		desTxt.text = des;
 		updateCount();
 	}
 
 	public void updateCount()
 	{
-		int num = ((GameData.Instance.adxEntity.maxLevel <= 3) ? 0 : (GameData.Instance.adxEntity.maxLevel - (GameData.Instance.cmEntity.adxCount - GameData.Instance.cmEntity.adxDoneCount)));
-		btnTxt.text = "挑战" + num;
+		int currLevel = ((GameData.Instance.adxEntity.maxLevel <= 3) ? 0 : (GameData.Instance.adxEntity.maxLevel - (GameData.Instance.cmEntity.adxCount - GameData.Instance.cmEntity.adxDoneCount)));
+		btnTxt.text = "挑战" + currLevel;
 		adxCountTxt.text = GameData.Instance.cmEntity.adxDoneCount + " / " + GameData.Instance.cmEntity.adxCount;
 	}
 }
