@@ -827,7 +827,7 @@ public class GameData : MonoBehaviour
         //新的一天: 每日次数重新开始
         if (cmEntity.day != DateTime.Today)
         {
-            cmEntity = CountManagerUtils.GetInstance().InitADEnemy();
+            cmEntity = CountManagerUtils.GetInstance().InitCountManager();
             SaveCountManager();
         }
     }

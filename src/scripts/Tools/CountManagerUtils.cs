@@ -17,7 +17,7 @@ public class CountManagerUtils
     }
 
     //每日次数: 天梯挑战5次 , 连环任务5个
-    public CountManager InitADEnemy()
+    public CountManager InitCountManager()
     {
         return new CountManager()
         {

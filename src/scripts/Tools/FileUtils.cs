@@ -92,7 +92,7 @@ public class FileUtils : MonoBehaviour {
             .ToByteArray(), 0);
     }
     private static void InitCountManager() {
-        CountManager temp = cmu.InitADEnemy();
+        CountManager temp = cmu.InitCountManager();
         string str = JsonConvert.SerializeObject(temp);
         WriteAll(playerPath + "/CountManager.json", str);
     }
