@@ -648,17 +648,17 @@ public class AttackUtils
 
         Sequence seq = DOTween.Sequence();
 
-        Tweener tsa = transform.DOLocalMoveY((transform.localPosition.y - 90), 0.3f);
-        Tweener kaa = transform.DOLocalMoveY((transform.localPosition.y - 100), 0.3f);
+        Tweener moveIn = transform.DOLocalMoveY((transform.localPosition.y - 90), 0.3f);
+        Tweener moveOut = transform.DOLocalMoveY((transform.localPosition.y - 100), 0.3f);
 
-        Tweener kab = graphic.DOColor(new Color(color.r, color.g, color.b, 1f), 0.3f);
-        Tweener kac = graphic.DOColor(new Color(color.r, color.g, color.b, 0f), 0.3f);
+        Tweener fadeIn = graphic.DOColor(new Color(color.r, color.g, color.b, 1f), 0.3f);
+        Tweener fadeOut = graphic.DOColor(new Color(color.r, color.g, color.b, 0f), 0.3f);
 
-        seq.Append(tsa);
-        seq.Join(kab);
+        seq.Append(moveIn);
+        seq.Join(fadeIn);
         seq.AppendInterval(1.0f);
-        seq.Append(kaa);
-        seq.Join (kac);
+        seq.Append(moveOut);
+        seq.Join (fadeOut);
     }
 
     public static void FlyTo(Graphic graphic)
@@ -670,17 +670,17 @@ public class AttackUtils
 
         Sequence seq = DOTween.Sequence();
 
-        Tweener tsa = transform.DOLocalMoveY((transform.localPosition.y + 50), 0.5f);
-        Tweener kaa = transform.DOLocalMoveY((transform.localPosition.y + 100), 0.5f);
+        Tweener moveIn = transform.DOLocalMoveY((transform.localPosition.y + 50), 0.5f);
+        Tweener moveOut = transform.DOLocalMoveY((transform.localPosition.y + 100), 0.5f);
 
-        Tweener kab = graphic.DOColor(new Color(color.r, color.g, color.b, 1f), 0.5f);
-        Tweener kac = graphic.DOColor(new Color(color.r, color.g, color.b, 0f), 0.5f);
+        Tweener fadeIn = graphic.DOColor(new Color(color.r, color.g, color.b, 1f), 0.5f);
+        Tweener fadeOut = graphic.DOColor(new Color(color.r, color.g, color.b, 0f), 0.5f);
 
-        seq.Append(tsa);
-        seq.Join(kab);
+        seq.Append(moveIn);
+        seq.Join(fadeIn);
         seq.AppendInterval(1.0f);
-        seq.Append(kaa);
-        seq.Join(kac);
+        seq.Append(moveOut);
+        seq.Join(fadeOut);
     }
 
     public static bool SetModelValue(string FieldName, float Value, object obj)
