@@ -213,9 +213,9 @@ public class MainScript : MonoBehaviour {
 	}
 
 	
-	private void ExecuteBufferPlayerAction(bool flag) {
+	private void ExecuteBufferPlayerAction(bool roundStart) {
 		foreach (var b in playSkillActions) {
-			if (flag) {
+			if (roundStart) {
 				switch (b.attr) {
 					case "hp":
 						if (b.roundVal != 0) {
@@ -396,9 +396,9 @@ public class MainScript : MonoBehaviour {
 		}
 	}
 	
-	private void ExecuteBufferEnemyAction(bool flag) {
+	private void ExecuteBufferEnemyAction(bool roundStart) {
 		foreach (var b in enemySkillActions) {
-			if (flag) {
+			if (roundStart) {
 				switch (b.attr) {
 					case "hp":
 						if (b.roundVal != 0) {
