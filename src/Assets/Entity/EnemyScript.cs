@@ -173,8 +173,8 @@ public class EnemyScript : PersonObject
                 if (ece.akrun > 0)
                 {
                     //攻击吸血
-                    int pSucHPN = (int)(attack * ece.akrun);
-                    UpdateHp(pSucHPN);
+                    int stolenHp = (int)(attack * ece.akrun);
+                    UpdateHp(stolenHp);
                 }
             }
 
