@@ -87,11 +87,11 @@ public class AttackUtils
     /// </summary>
     /// <param name="m">自身</param>
     /// <param name="t">对方</param>
-    public static int ExecuteAttackAction(List<SkillAction> saList, ComboEntity m, ComboEntity t, EnemyScript es, PlayerScript ms)
+    public static int ExecuteAttackAction(List<SkillAction> saList, ComboEntity m, ComboEntity t, EnemyScript es, PlayerScript ps)
     {
         float addHpn = 0;
         float subhpn = 0;
-        float addHpnPerc = 0;
+        float addHpPerc = 0;
         float nobk = 0;
         SkillAction attackAct = null;
         foreach (SkillAction sa in saList)
@@ -110,7 +110,7 @@ public class AttackUtils
             }
             if (sa.addHPPerc > 0)
             {
-                addHpnPerc = sa.addHPPerc;
+                addHpPerc = sa.addHPPerc;
             }
             if (sa.noBK > 0)
             {
@@ -165,9 +165,9 @@ public class AttackUtils
                             if (attackAct.damageCoe > 0)
                             {
                                 attack += attackAction(m.ak * attackAct.damageCoe, t.bk - t.bk * nobk);
-                                if (addHpnPerc > 0)
+                                if (addHpPerc > 0)
                                 {
-                                    es.UpdateHp((int)(attack * addHpnPerc));
+                                    es.UpdateHp((int)(attack * addHpPerc));
                                 }
                             }
                             break;
@@ -178,7 +178,7 @@ public class AttackUtils
 
         if (subhpn > 0)
         {
-            ms.SubHPN((int)subhpn);
+            ps.SubHPN((int)subhpn);
         }
 
         if (addHpn > 0)
@@ -193,7 +193,7 @@ public class AttackUtils
     {
         float addHpn = 0;
         float subhpn = 0;
-        float addHpnPerc = 0;
+        float addHpPerc = 0;
         float nobk = 0;
         SkillAction attackAct = null;
         foreach (SkillAction sa in saList)
@@ -212,7 +212,7 @@ public class AttackUtils
             }
             if (sa.addHPPerc > 0)
             {
-                addHpnPerc = sa.addHPPerc;
+                addHpPerc = sa.addHPPerc;
             }
             if (sa.noBK > 0)
             {
@@ -267,9 +267,9 @@ public class AttackUtils
                             if (attackAct.damageCoe > 0)
                             {
                                 attack += attackAction(m.ak * attackAct.damageCoe, t.bk - t.bk * nobk);
-                                if (addHpnPerc > 0)
+                                if (addHpPerc > 0)
                                 {
-                                    ms.UpdateHp((int)(attack * addHpnPerc));
+                                    ms.UpdateHp((int)(attack * addHpPerc));
                                 }
                             }
                             break;
