@@ -87,11 +87,11 @@ public class AttackUtils
     /// </summary>
     /// <param name="m">自身</param>
     /// <param name="t">对方</param>
-    public static int ExecuteAttackAction(List<SkillAction> saList, ComboEntity m, ComboEntity t, EnemyScript es, PlayerScript ms)
+    public static int ExecuteAttackAction(List<SkillAction> saList, ComboEntity m, ComboEntity t, EnemyScript es, PlayerScript ps)
     {
         float addHpn = 0;
         float subhpn = 0;
-        float addHpnPerc = 0;
+        float addHpPerc = 0;
         float nobk = 0;
         SkillAction attackAct = null;
         foreach (SkillAction sa in saList)
@@ -110,7 +110,7 @@ public class AttackUtils
             }
             if (sa.addHPPerc > 0)
             {
-                addHpnPerc = sa.addHPPerc;
+                addHpPerc = sa.addHPPerc;
             }
             if (sa.noBK > 0)
             {
@@ -165,9 +165,9 @@ public class AttackUtils
                             if (attackAct.damageCoe > 0)
                             {
                                 attack += attackAction(m.ak * attackAct.damageCoe, t.bk - t.bk * nobk);
-                                if (addHpnPerc > 0)
+                                if (addHpPerc > 0)
                                 {
-                                    es.UpdateHp((int)(attack * addHpnPerc));
+                                    es.UpdateHp((int)(attack * addHpPerc));
                                 }
                             }
                             break;
@@ -178,7 +178,7 @@ public class AttackUtils
 
         if (subhpn > 0)
         {
-            ms.SubHPN((int)subhpn);
+            ps.SubHPN((int)subhpn);
         }
 
         if (addHpn > 0)
@@ -193,7 +193,7 @@ public class AttackUtils
     {
         float addHpn = 0;
         float subhpn = 0;
-        float addHpnPerc = 0;
+        float addHpPerc = 0;
         float nobk = 0;
         SkillAction attackAct = null;
         foreach (SkillAction sa in saList)
@@ -212,7 +212,7 @@ public class AttackUtils
             }
             if (sa.addHPPerc > 0)
             {
-                addHpnPerc = sa.addHPPerc;
+                addHpPerc = sa.addHPPerc;
             }
             if (sa.noBK > 0)
             {
@@ -267,9 +267,9 @@ public class AttackUtils
                             if (attackAct.damageCoe > 0)
                             {
                                 attack += attackAction(m.ak * attackAct.damageCoe, t.bk - t.bk * nobk);
-                                if (addHpnPerc > 0)
+                                if (addHpPerc > 0)
                                 {
-                                    ms.UpdateHp((int)(attack * addHpnPerc));
+                                    ms.UpdateHp((int)(attack * addHpPerc));
                                 }
                             }
                             break;
@@ -648,17 +648,17 @@ public class AttackUtils
 
         Sequence seq = DOTween.Sequence();
 
-        Tweener tsa = transform.DOLocalMoveY((transform.localPosition.y - 90), 0.3f);
-        Tweener kaa = transform.DOLocalMoveY((transform.localPosition.y - 100), 0.3f);
+        Tweener moveIn = transform.DOLocalMoveY((transform.localPosition.y - 90), 0.3f);
+        Tweener moveOut = transform.DOLocalMoveY((transform.localPosition.y - 100), 0.3f);
 
-        Tweener kab = graphic.DOColor(new Color(color.r, color.g, color.b, 1f), 0.3f);
-        Tweener kac = graphic.DOColor(new Color(color.r, color.g, color.b, 0f), 0.3f);
+        Tweener fadeIn = graphic.DOColor(new Color(color.r, color.g, color.b, 1f), 0.3f);
+        Tweener fadeOut = graphic.DOColor(new Color(color.r, color.g, color.b, 0f), 0.3f);
 
-        seq.Append(tsa);
-        seq.Join(kab);
+        seq.Append(moveIn);
+        seq.Join(fadeIn);
         seq.AppendInterval(1.0f);
-        seq.Append(kaa);
-        seq.Join (kac);
+        seq.Append(moveOut);
+        seq.Join (fadeOut);
     }
 
     public static void FlyTo(Graphic graphic)
@@ -670,17 +670,17 @@ public class AttackUtils
 
         Sequence seq = DOTween.Sequence();
 
-        Tweener tsa = transform.DOLocalMoveY((transform.localPosition.y + 50), 0.5f);
-        Tweener kaa = transform.DOLocalMoveY((transform.localPosition.y + 100), 0.5f);
+        Tweener moveIn = transform.DOLocalMoveY((transform.localPosition.y + 50), 0.5f);
+        Tweener moveOut = transform.DOLocalMoveY((transform.localPosition.y + 100), 0.5f);
 
-        Tweener kab = graphic.DOColor(new Color(color.r, color.g, color.b, 1f), 0.5f);
-        Tweener kac = graphic.DOColor(new Color(color.r, color.g, color.b, 0f), 0.5f);
+        Tweener fadeIn = graphic.DOColor(new Color(color.r, color.g, color.b, 1f), 0.5f);
+        Tweener fadeOut = graphic.DOColor(new Color(color.r, color.g, color.b, 0f), 0.5f);
 
-        seq.Append(tsa);
-        seq.Join(kab);
+        seq.Append(moveIn);
+        seq.Join(fadeIn);
         seq.AppendInterval(1.0f);
-        seq.Append(kaa);
-        seq.Join(kac);
+        seq.Append(moveOut);
+        seq.Join(fadeOut);
     }
 
     public static bool SetModelValue(string FieldName, float Value, object obj)
