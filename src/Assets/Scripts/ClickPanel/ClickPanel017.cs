@@ -55,7 +55,7 @@ public class ClickPanel017 : MonoBehaviour
         item.gameObject.transform.SetParent(panel000.transform);
         item.gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
         item.gameObject.transform.localPosition = new Vector3(
-            (float)UnityEngine.Random.Range(minX, maxX), (float)UnityEngine.Random.Range(minY, maxY), 1f);
+            UnityEngine.Random.Range(minX, maxX), UnityEngine.Random.Range(minY, maxY), 1f);
     }
 
     private void CreateNewEnemy002()
@@ -65,7 +65,7 @@ public class ClickPanel017 : MonoBehaviour
         item.gameObject.transform.SetParent(panel000.transform);
         item.gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
         item.gameObject.transform.localPosition = new Vector3(
-            (float)UnityEngine.Random.Range(minX, maxX), (float)UnityEngine.Random.Range(minY, maxY), 1f);
+            UnityEngine.Random.Range(minX, maxX), UnityEngine.Random.Range(minY, maxY), 1f);
     }
 
     private void CreateHideEnemy()
@@ -148,7 +148,7 @@ public class ClickPanel017 : MonoBehaviour
         item.gameObject.transform.SetParent(panel000.transform);
         item.gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
         item.gameObject.transform.localPosition = new Vector3(
-            (float)UnityEngine.Random.Range(minX, maxX), (float)UnityEngine.Random.Range(minY, maxY), 1f);
+            UnityEngine.Random.Range(minX, maxX), UnityEngine.Random.Range(minY, maxY), 1f);
     }
 
     private void CreateNewEnemy902()
@@ -158,7 +158,7 @@ public class ClickPanel017 : MonoBehaviour
         item.gameObject.transform.SetParent(panel000.transform);
         item.gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
         item.gameObject.transform.localPosition = new Vector3(
-            (float)UnityEngine.Random.Range(minX, maxX), (float)UnityEngine.Random.Range(minY, maxY), 1f);
+            UnityEngine.Random.Range(minX, maxX), UnityEngine.Random.Range(minY, maxY), 1f);
     }
 
     private void CreateNewEnemy903()
@@ -168,7 +168,7 @@ public class ClickPanel017 : MonoBehaviour
         item.gameObject.transform.SetParent(panel000.transform);
         item.gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
         item.gameObject.transform.localPosition = new Vector3(
-            (float)UnityEngine.Random.Range(minX, maxX), (float)UnityEngine.Random.Range(minY, maxY), 1f);
+            UnityEngine.Random.Range(minX, maxX), UnityEngine.Random.Range(minY, maxY), 1f);
     }
 
 

@@ -62,7 +62,7 @@ public class ClickPanel020 : MonoBehaviour
         item.gameObject.transform.SetParent(panel000.transform);
         item.gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
         item.gameObject.transform.localPosition = new Vector3(
-            (float)UnityEngine.Random.Range(minX, maxX), (float)UnityEngine.Random.Range(minY, maxY), 1f);
+            UnityEngine.Random.Range(minX, maxX), UnityEngine.Random.Range(minY, maxY), 1f);
     }
 
     private void CreateNewEnemy002()
@@ -72,7 +72,7 @@ public class ClickPanel020 : MonoBehaviour
         item.gameObject.transform.SetParent(panel000.transform);
         item.gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
         item.gameObject.transform.localPosition = new Vector3(
-            (float)UnityEngine.Random.Range(minX, maxX), (float)UnityEngine.Random.Range(minY, maxY), 1f);
+            UnityEngine.Random.Range(minX, maxX), UnityEngine.Random.Range(minY, maxY), 1f);
     }
 
     private void CreateNewEnemy003()
@@ -82,7 +82,7 @@ public class ClickPanel020 : MonoBehaviour
         item.gameObject.transform.SetParent(panel000.transform);
         item.gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
         item.gameObject.transform.localPosition = new Vector3(
-            (float)UnityEngine.Random.Range(minX, maxX), (float)UnityEngine.Random.Range(minY, maxY), 1f);
+            UnityEngine.Random.Range(minX, maxX), UnityEngine.Random.Range(minY, maxY), 1f);
     }
 
     private void CreateHideEnemy()
@@ -165,7 +165,7 @@ public class ClickPanel020 : MonoBehaviour
         item.gameObject.transform.SetParent(panel000.transform);
         item.gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
         item.gameObject.transform.localPosition = new Vector3(
-            (float)UnityEngine.Random.Range(minX, maxX), (float)UnityEngine.Random.Range(minY, maxY), 1f);
+            UnityEngine.Random.Range(minX, maxX), UnityEngine.Random.Range(minY, maxY), 1f);
     }
 
     private void CreateNewEnemy902()
@@ -175,7 +175,7 @@ public class ClickPanel020 : MonoBehaviour
         item.gameObject.transform.SetParent(panel000.transform);
         item.gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
         item.gameObject.transform.localPosition = new Vector3(
-            (float)UnityEngine.Random.Range(minX, maxX), (float)UnityEngine.Random.Range(minY, maxY), 1f);
+            UnityEngine.Random.Range(minX, maxX), UnityEngine.Random.Range(minY, maxY), 1f);
     }
 
     private void CreateNewEnemy903()
@@ -185,7 +185,7 @@ public class ClickPanel020 : MonoBehaviour
         item.gameObject.transform.SetParent(panel000.transform);
         item.gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
         item.gameObject.transform.localPosition = new Vector3(
-            (float)UnityEngine.Random.Range(minX, maxX), (float)UnityEngine.Random.Range(minY, maxY), 1f);
+            UnityEngine.Random.Range(minX, maxX), UnityEngine.Random.Range(minY, maxY), 1f);
     }
 
 
