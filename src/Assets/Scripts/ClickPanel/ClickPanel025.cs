@@ -104,7 +104,7 @@ public class ClickPanel025 : MonoBehaviour
     /// </summary>
     private void CreateNewEnemy001()
     {
-        var newEnemy = (enemy072)GameObject.Instantiate<enemy072>(enemy001Prefab, panel000.transform.position, Quaternion.identity);
+        var newEnemy = GameObject.Instantiate<enemy072>(enemy001Prefab, panel000.transform.position, Quaternion.identity);
         newEnemy.gameObject.transform.SetParent(panel000.transform);
         newEnemy.gameObject.transform.localScale = new Vector3(1, 1, 1);
         newEnemy.gameObject.transform.localPosition = new Vector3(UnityEngine.Random.Range(minX, maxX), UnityEngine.Random.Range(minY, maxY), 1);
@@ -115,7 +115,7 @@ public class ClickPanel025 : MonoBehaviour
     /// </summary>
     private void CreateNewEnemy002()
     {
-        var newEnemy = (enemy073)GameObject.Instantiate<enemy073>(enemy002Prefab, panel000.transform.position, Quaternion.identity);
+        var newEnemy = GameObject.Instantiate<enemy073>(enemy002Prefab, panel000.transform.position, Quaternion.identity);
         newEnemy.gameObject.transform.SetParent(panel000.transform);
         newEnemy.gameObject.transform.localScale = new Vector3(1, 1, 1);
         newEnemy.gameObject.transform.localPosition = new Vector3(UnityEngine.Random.Range(minX, maxX), UnityEngine.Random.Range(minY, maxY), 1);
@@ -126,7 +126,7 @@ public class ClickPanel025 : MonoBehaviour
     /// </summary>
     private void CreateNewEnemy003()
     {
-        var newEnemy = (enemy074)GameObject.Instantiate<enemy074>(enemy003Prefab, panel000.transform.position, Quaternion.identity);
+        var newEnemy = GameObject.Instantiate<enemy074>(enemy003Prefab, panel000.transform.position, Quaternion.identity);
         newEnemy.gameObject.transform.SetParent(panel000.transform);
         newEnemy.gameObject.transform.localScale = new Vector3(1, 1, 1);
         newEnemy.gameObject.transform.localPosition = new Vector3(UnityEngine.Random.Range(minX, maxX), UnityEngine.Random.Range(minY, maxY), 1);
@@ -221,7 +221,7 @@ public class ClickPanel025 : MonoBehaviour
     /// </summary>
     private void CreateNewEnemy901()
     {
-        var newEnemy = (enemy901)GameObject.Instantiate<enemy901>(enemy901Prefab, panel000.transform.position, Quaternion.identity);
+        var newEnemy = GameObject.Instantiate<enemy901>(enemy901Prefab, panel000.transform.position, Quaternion.identity);
         newEnemy.gameObject.transform.SetParent(panel000.transform);
         newEnemy.gameObject.transform.localScale = new Vector3(1, 1, 1);
         newEnemy.gameObject.transform.localPosition = new Vector3(UnityEngine.Random.Range(minX, maxX), UnityEngine.Random.Range(minY, maxY), 1);
@@ -229,7 +229,7 @@ public class ClickPanel025 : MonoBehaviour
 
     private void CreateNewEnemy902()
     {
-        var newEnemy = (enemy902)GameObject.Instantiate<enemy902>(enemy902Prefab, panel000.transform.position, Quaternion.identity);
+        var newEnemy = GameObject.Instantiate<enemy902>(enemy902Prefab, panel000.transform.position, Quaternion.identity);
         newEnemy.gameObject.transform.SetParent(panel000.transform);
         newEnemy.gameObject.transform.localScale = new Vector3(1, 1, 1);
         newEnemy.gameObject.transform.localPosition = new Vector3(UnityEngine.Random.Range(minX, maxX), UnityEngine.Random.Range(minY, maxY), 1);
@@ -237,7 +237,7 @@ public class ClickPanel025 : MonoBehaviour
 
     private void CreateNewEnemy903()
     {
-        var newEnemy = (enemy903)GameObject.Instantiate<enemy903>(enemy903Prefab, panel000.transform.position, Quaternion.identity);
+        var newEnemy = GameObject.Instantiate<enemy903>(enemy903Prefab, panel000.transform.position, Quaternion.identity);
         newEnemy.gameObject.transform.SetParent(panel000.transform);
         newEnemy.gameObject.transform.localScale = new Vector3(1, 1, 1);
         newEnemy.gameObject.transform.localPosition = new Vector3(UnityEngine.Random.Range(minX, maxX), UnityEngine.Random.Range(minY, maxY), 1);
