@@ -92,12 +92,12 @@ public class ClickPanel022 : MonoBehaviour
 
     //随机出隐藏敌人
     private void CreateHideEnemy() {
-        float radom = Random.Range(0f, 1f);
+        float random = Random.Range(0f, 1f);
         var str = "";
-        if (radom <= 0.3f) {
+        if (random <= 0.3f) {
             str = "Enemy901";
             CreateNewEnemy901();
-        } else if (radom <= 0.6f) {
+        } else if (random <= 0.6f) {
             str = "Enemy902";
             CreateNewEnemy902();
         } else {
