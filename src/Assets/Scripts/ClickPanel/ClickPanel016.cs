@@ -98,8 +98,8 @@ public class ClickPanel016 : MonoBehaviour
 			CreateNewEnemy903();
 		}
 		// 从Resources文件夹中加载一个Prefab对象
-		EnemyData enemy003Data = Resources.Load<EnemyData>("Prefabs/EnemyData/" + name);
-		GameData.Instance.UPDateEnemyData(enemy003Data,this.enemy003Data);
+		EnemyData enemyData = Resources.Load<EnemyData>("Prefabs/EnemyData/" + name);
+		GameData.Instance.UPDateEnemyData(enemyData,this.enemy003Data);
 
 	}
 

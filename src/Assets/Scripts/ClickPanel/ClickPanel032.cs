@@ -108,8 +108,8 @@ public class ClickPanel032 : MonoBehaviour
             CreateNewEnemy903();
         }
 
-        var newEnemy = Resources.Load<EnemyData>("Prefabs/EnemyData/" + enemyName);
-        GameData.Instance.UPDateEnemyData(newEnemy, enemy003Data);
+        var enemyData = Resources.Load<EnemyData>("Prefabs/EnemyData/" + enemyName);
+        GameData.Instance.UPDateEnemyData(enemyData, enemy003Data);
     }
 
 
