@@ -88,15 +88,15 @@ public class ClickPanel012 : MonoBehaviour
 
     private void CreateHideEnemy()
     {
-        float rang = UnityEngine.Random.Range(0.0f, 1.0f);
+        float random = UnityEngine.Random.Range(0.0f, 1.0f);
         string resourceName = "";
-        if (rang <= 0.3f)
+        if (random <= 0.3f)
         {
             // 新生成0.3概率
             resourceName = "Enemy901";
             CreateNewEnemy901();
         }
-        else if (rang <= 0.6f)
+        else if (random <= 0.6f)
         {
             // 合作生成0.3概率
             resourceName = "Enemy902";

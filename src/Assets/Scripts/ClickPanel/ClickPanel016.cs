@@ -80,14 +80,14 @@ public class ClickPanel016 : MonoBehaviour
 
 	private void CreateHideEnemy()
 	{
-		var br = Random.Range(0f, 1f);
+		var random = Random.Range(0f, 1f);
 		var name = "";
-		if (br <= 0.3f)
+		if (random <= 0.3f)
 		{
 			name = "Enemy901";
 			CreateNewEnemy901();
 		}
-		else if (br <= 0.6f)
+		else if (random <= 0.6f)
 		{
 			name = "Enemy902";
 			CreateNewEnemy902();
