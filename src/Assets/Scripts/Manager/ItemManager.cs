@@ -248,9 +248,9 @@ public class ItemManager : MonoBehaviour {
             case "Ring":
                 tmpBag = ringBag; break;
         }
-        Item tmoItem = GameData.Instance.FindItemByBag(tmpBag, item);
-        tmpBag.bagDic.Remove(tmoItem.itemType == 1 ? tmoItem.itemCode : tmoItem.itemID);
-        FileUtils.Instance.DelFileByItem(tmoItem);
+        Item tmpItem = GameData.Instance.FindItemByBag(tmpBag, item);
+        tmpBag.bagDic.Remove(tmpItem.itemType == 1 ? tmpItem.itemCode : tmpItem.itemID);
+        FileUtils.Instance.DelFileByItem(tmpItem);
     }
 
     internal void UpdateBagByItem(string key, Item item) {
