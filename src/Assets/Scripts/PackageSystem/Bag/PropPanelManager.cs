@@ -95,11 +95,11 @@ public class PropPanelManager : MonoBehaviour {
                             //返回的道具凉凉
                             foreach (int itemID in rewDic.Keys) {
 
-                                Item params1 = ItemManager.im.AddItemByID(itemID, rewDic[itemID]);
+                                Item rewItem = ItemManager.im.AddItemByID(itemID, rewDic[itemID]);
 
-                                if (ItemManager.im.AddItemToBag(params1)) {
-                                    GameData.Instance.SaveItem(params1);
-                                    ItemUseManager.ium.ShowTxt("获得物品:" + params1.itemName+" , 数量:"+ params1.itemCount);
+                                if (ItemManager.im.AddItemToBag(rewItem)) {
+                                    GameData.Instance.SaveItem(rewItem);
+                                    ItemUseManager.ium.ShowTxt("获得物品:" + rewItem.itemName+" , 数量:"+ rewItem.itemCount);
                                 }
                             }
                         }
@@ -127,10 +127,10 @@ public class PropPanelManager : MonoBehaviour {
 
                             //返回的道具凉凉
                             foreach (int itemID in rewDic.Keys) {
-                                Item params1 = ItemManager.im.AddItemByID(itemID, rewDic[itemID]);
-                                ItemUseManager.ium.ShowTxt("获得物品:" + params1.itemName);
-                                if (ItemManager.im.AddItemToBag(params1)) {
-                                    GameData.Instance.SaveItem(params1);
+                                Item rewItem = ItemManager.im.AddItemByID(itemID, rewDic[itemID]);
+                                ItemUseManager.ium.ShowTxt("获得物品:" + rewItem.itemName);
+                                if (ItemManager.im.AddItemToBag(rewItem)) {
+                                    GameData.Instance.SaveItem(rewItem);
                                 }
                             }
                         }
