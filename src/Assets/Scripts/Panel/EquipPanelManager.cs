@@ -137,7 +137,7 @@ public class EquipPanelManager : MonoBehaviour
     {
         List<long> itemCodeList = new List<long>();
 
-        long slive = 0;
+        long silver = 0;
 
         foreach (var key in equipBag.bagDic)
         {
@@ -146,7 +146,7 @@ public class EquipPanelManager : MonoBehaviour
             if (item.itemLevel == 2&&item.itemPowerLevel==0)
             {
                 itemCodeList.Add(item.itemCode);
-                slive += item.itemSale;
+                silver += item.itemSale;
             }
         }
         if (itemCodeList.Count > 0)
@@ -173,11 +173,11 @@ public class EquipPanelManager : MonoBehaviour
             }
 
 
-            myPlayer.silver += slive;
+            myPlayer.silver += silver;
             GameData.Instance.SavePlayerData();
             RefreshBagItem();
             ItemUseManager.ium.UpdateTopData();
-            ItemUseManager.ium.ShowTxt("售卖白装 " + itemCodeList.Count + " 件 , 所得:" + slive + "银魂币");
+            ItemUseManager.ium.ShowTxt("售卖白装 " + itemCodeList.Count + " 件 , 所得:" + silver + "银魂币");
         }
     }
 
@@ -185,7 +185,7 @@ public class EquipPanelManager : MonoBehaviour
     {
         List<long> itemCodeList = new List<long>();
 
-        long slive = 0;
+        long silver = 0;
 
         foreach (var key in equipBag.bagDic)
         {
@@ -194,7 +194,7 @@ public class EquipPanelManager : MonoBehaviour
             if (item.itemLevel == 1&&item.itemPowerLevel==0)
             {
                 itemCodeList.Add(item.itemCode);
-                slive += item.itemSale;
+                silver += item.itemSale;
             }
         }
         if (itemCodeList.Count > 0)
@@ -222,11 +222,11 @@ public class EquipPanelManager : MonoBehaviour
             }
 
 
-            myPlayer.silver += slive;
+            myPlayer.silver += silver;
             GameData.Instance.SavePlayerData();
             RefreshBagItem();
             ItemUseManager.ium.UpdateTopData();
-            ItemUseManager.ium.ShowTxt("售卖白装 " + itemCodeList.Count + " 件 , 所得:" + slive + "银魂币");
+            ItemUseManager.ium.ShowTxt("售卖白装 " + itemCodeList.Count + " 件 , 所得:" + silver + "银魂币");
         }
     }
 
