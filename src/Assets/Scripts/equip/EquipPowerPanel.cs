@@ -66,12 +66,12 @@ public class EquipPowerPanel:MonoBehaviour{
         myPlayer.glod -= useCount;
 
         int key = currShowItem.itemPowerLevel - (Content.POWER_MAX_LEVEL / 2);
-        bool flayer = true;
+        bool isSuccess = true;
         if (key > 0)
         {
-            flayer = 10 - key >= UnityEngine.Random.Range(1,11);
+            isSuccess = 10 - key >= UnityEngine.Random.Range(1,11);
         }
-        if (flayer)
+        if (isSuccess)
         {
             int attrCount = 0;
             switch(currShowItem.itemEquipType)
@@ -126,12 +126,12 @@ public class EquipPowerPanel:MonoBehaviour{
         SubItemByBag(GameData.Instance.propBag.bagDic,1, useCount);
 
         int key = currShowItem.itemPowerLevel - (Content.POWER_MAX_LEVEL / 2);
-        bool flayer = true;
+        bool isSuccess = true;
         if (key > 0)
         {
-            flayer = 10 - key >= UnityEngine.Random.Range(1, 11);
+            isSuccess = 10 - key >= UnityEngine.Random.Range(1, 11);
         }
-        if (flayer)
+        if (isSuccess)
         {
             int attrCount = 0;
             switch (currShowItem.itemEquipType)
