@@ -50,7 +50,7 @@ public class ItemManager : MonoBehaviour {
        return item.clone();
     }
 
-    Item GetItemByID(string itemName) {
+    Item GetItemByName(string itemName) {
         Item item = Resources.Load<Item>("Items/" + itemName);
         return item.clone();
     }
@@ -200,7 +200,7 @@ public class ItemManager : MonoBehaviour {
 
     public Item AddItemByName(string itemName, int count)
     {
-        Item item = GetItemByID(itemName);
+        Item item = GetItemByName(itemName);
         item.itemCount = count;
         if (item.itemType == 1)
         {
