@@ -87,7 +87,7 @@ public class RingPanelManager : MonoBehaviour {
     void CreateNewItemToBag(Item item) {
         Slot newItem = Instantiate(slotPrefab, content.transform.position, Quaternion.identity);
         newItem.slotItem = item;
-        newItem.slotImage.sprite = Resources.Load<Sprite>(item.itemImagePath) as Sprite;
+        newItem.slotImage.sprite = Resources.Load<Sprite>(item.itemImagePath);
         newItem.bgImage.color = GameData.Instance.GetColorByLevel(item.itemLevel, 0.8f); ;
         newItem.slotNumber.text = item.itemCount +"";
         newItem.gameObject.transform.SetParent(content.transform);
