@@ -58,7 +58,7 @@ public class PlayerPanelScript : MonoBehaviour
     public void Refresh()
     {
         nameTxt.text = player.objName;
-        currExp.text = player.currexp.ToString() + " / " + player.nextExp.ToString() + "  " + ((double)player.currexp / (double)player.nextExp * 100d).ToString("F2") + "%";
+        currExp.text = player.currexp.ToString() + " / " + player.nextExp.ToString() + "  " + ((double)player.currexp / player.nextExp * 100d).ToString("F2") + "%";
         level.text = player.level.ToString();
         hp.text = player.hp.ToString();
         hpn.text = player.initHPN.ToString();
