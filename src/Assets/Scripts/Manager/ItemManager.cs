@@ -50,7 +50,7 @@ public class ItemManager : MonoBehaviour {
        return item.clone();
     }
 
-    Item GetItemByID(string itemName) {
+    Item GetItemByName(string itemName) {
         Item item = Resources.Load<Item>("Items/" + itemName);
         return item.clone();
     }
@@ -200,7 +200,7 @@ public class ItemManager : MonoBehaviour {
 
     public Item AddItemByName(string itemName, int count)
     {
-        Item item = GetItemByID(itemName);
+        Item item = GetItemByName(itemName);
         item.itemCount = count;
         if (item.itemType == 1)
         {
@@ -248,9 +248,9 @@ public class ItemManager : MonoBehaviour {
             case "Ring":
                 tmpBag = ringBag; break;
         }
-        Item tmoItem = GameData.Instance.FindItemByBag(tmpBag, item);
-        tmpBag.bagDic.Remove(tmoItem.itemType == 1 ? tmoItem.itemCode : tmoItem.itemID);
-        FileUtils.Instance.DelFileByItem(tmoItem);
+        Item tmpItem = GameData.Instance.FindItemByBag(tmpBag, item);
+        tmpBag.bagDic.Remove(tmpItem.itemType == 1 ? tmpItem.itemCode : tmpItem.itemID);
+        FileUtils.Instance.DelFileByItem(tmpItem);
     }
 
     internal void UpdateBagByItem(string key, Item item) {
