@@ -73,12 +73,12 @@ public class ShopPanel : MonoBehaviour {
     {
         this.shopList = new List<Shop>();
         this.itemList = new List<Item>();
-        for (int TT = 0; TT < Content.SHOP_COUNT; TT++)
+        for (int i = 0; i < Content.SHOP_COUNT; i++)
         {
-            Shop sitem = Resources.Load<Shop>("Shop/Shop" + (TT + 1));
-            shopList.Add(sitem);
-            Item tmItem = Resources.Load<Item>("Items/Item" + sitem.itemID);
-            itemList.Add(tmItem);
+            Shop shop = Resources.Load<Shop>("Shop/Shop" + (i + 1));
+            shopList.Add(shop);
+            Item item = Resources.Load<Item>("Items/Item" + shop.itemID);
+            itemList.Add(item);
         }
         RefreshBagItem();
     }
@@ -101,16 +101,16 @@ public class ShopPanel : MonoBehaviour {
     /// 创建新商品
     /// </summary>
     /// <param name="item"></param>
-    /// <param name="sitem"></param>
-    private void CreateNewItem(Item item , Shop sitem)
+    /// <param name="shop"></param>
+    private void CreateNewItem(Item item , Shop shop)
     {
-        ShopSlot showTxt = Instantiate(slotPrefab, content.transform.position, Quaternion.identity);
-        showTxt.slotItem = item;
-        showTxt.slotImage.sprite = Resources.Load<Sprite>(item.itemImagePath);
-        showTxt.bgImage.color = GameData.Instance.GetColorByLevel(item.itemLevel);
-        showTxt.numberTxt.text = sitem.count.ToString();
-        showTxt.gameObject.transform.SetParent(content.transform);
-        showTxt.gameObject.transform.localScale = new Vector3(1, 1, 1);
+        ShopSlot slot = Instantiate(slotPrefab, content.transform.position, Quaternion.identity);
+        slot.slotItem = item;
+        slot.slotImage.sprite = Resources.Load<Sprite>(item.itemImagePath);
+        slot.bgImage.color = GameData.Instance.GetColorByLevel(item.itemLevel);
+        slot.numberTxt.text = shop.count.ToString();
+        slot.gameObject.transform.SetParent(content.transform);
+        slot.gameObject.transform.localScale = new Vector3(1, 1, 1);
     }
     /// <summary>
     /// 点击购买道具
