@@ -36,8 +36,7 @@ public class ShopPanel : MonoBehaviour {
     internal void ShowShopDesc(Item item)
     {
         //拿到当前商品对应的商店信息
-        Shop shItem = shopList.Find(tm => tm.itemID == item.itemID);
-        currShop = shItem;
+        currShop = shopList.Find(tm => tm.itemID == item.itemID);
         this.nameTxt.text = item.itemName;
         this.descTxt.text = EquipUtils.ShowItemAttr(item) + "\r\n" +
                             "商品售价: " + currShop.glod +" 金币 \r\n"+
@@ -47,8 +46,7 @@ public class ShopPanel : MonoBehaviour {
 
     public void DisSelItem(GameObject content, Item item, string name)
     {
-        Transform[] temp = content.transform.GetComponentsInChildren<Transform>();
-        foreach (Transform child in temp)
+        foreach (Transform child in content.transform.GetComponentsInChildren<Transform>())
         {
             if (name.Equals(child.name))
             {
