@@ -34,7 +34,7 @@ public class ConvertPanel : MonoBehaviour
     }
     internal void ShowShopDesc(Item item)
     {
-        currShop = shopList.Find(tm => tm.itemID == item.itemID);
+        currShop = shopList.Find(shop => shop.itemID == item.itemID);
         nameTxt.text = item.itemName;
         descTxt.text = EquipUtils.ShowItemAttr(item)+"\r\n商品兑换: "+ currShop.mark + " 任务积分";
         DisSelItem(content, item, "ConvertSlot(Clone)");

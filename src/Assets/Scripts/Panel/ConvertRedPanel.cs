@@ -36,7 +36,7 @@ public class ConvertRedPanel : MonoBehaviour
     }
     internal void ShowShopDesc(Item item)
     {
-        currShop = shopList.Find(tm => tm.itemID == item.itemID);
+        currShop = shopList.Find(shop => shop.itemID == item.itemID);
         nameTxt.text = item.itemName;
         descTxt.text = "装备等级:" + item.itemEquipLevel +"\r\n"+ EquipUtils.ShowItemAttr(item) + "\r\n商品售卖:" + currShop.glod + "金币\r\n商品兑换: " + currShop.red + " 红魂";
         DisSelItem(content, item, "ConvertRedSlot(Clone)");

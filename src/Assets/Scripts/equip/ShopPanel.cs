@@ -36,7 +36,7 @@ public class ShopPanel : MonoBehaviour {
     internal void ShowShopDesc(Item item)
     {
         //拿到当前商品对应的商店信息
-        currShop = shopList.Find(tm => tm.itemID == item.itemID);
+        currShop = shopList.Find(shop => shop.itemID == item.itemID);
         this.nameTxt.text = item.itemName;
         this.descTxt.text = EquipUtils.ShowItemAttr(item) + "\r\n" +
                             "商品售价: " + currShop.glod +" 金币 \r\n"+
