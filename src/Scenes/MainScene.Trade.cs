@@ -24,7 +24,7 @@ internal static partial class MainScene
         ConvertRedPanel red = menu.RedPanel.AddComponent<ConvertRedPanel>();
         red.content = Ui.Node("Content", menu.RedPanel.transform);
         red.slotPrefab = SlotPrefab<ConvertRedSlot>(s => s.OnClick);
-        red.markTxt = Ui.Text("RedSoulTxt", menu.RedPanel.transform);
+        red.redSoulTxt = Ui.Text("RedSoulTxt", menu.RedPanel.transform);
         Ui.Fill(red);
         Ui.Button("RedShopBtn", menu.RedPanel.transform, "红魂兑换", red.OnBuyShop);
         Ui.Button("RedGlodBtn", menu.RedPanel.transform, "金币购买", red.OnBuyGlod);

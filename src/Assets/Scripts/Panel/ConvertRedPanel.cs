@@ -9,7 +9,7 @@ public class ConvertRedPanel : MonoBehaviour
     public List<Item> itemList;
     public Text nameTxt;
     public Text descTxt;
-    public Text markTxt;
+    public Text redSoulTxt;
     public Text glodTxt;
     public ConvertRedSlot slotPrefab;
     public GameObject content;
@@ -31,7 +31,7 @@ public class ConvertRedPanel : MonoBehaviour
         nameTxt.text = "";
         descTxt.text = "";
         currShop = null;
-        markTxt.text = GameData.Instance.GetPlayerData().resolve.ToString();
+        redSoulTxt.text = GameData.Instance.GetPlayerData().resolve.ToString();
         glodTxt.text = GameData.Instance.GetPlayerData().glod.ToString();
     }
     internal void ShowShopDesc(Item item)
@@ -164,6 +164,6 @@ public class ConvertRedPanel : MonoBehaviour
             GameData.Instance.SavePlayerData();
             ItemUseManager.ium.ShowTxt("商品兑换成功");
         }
-        markTxt.text = GameData.Instance.GetPlayerData().resolve.ToString();
+        redSoulTxt.text = GameData.Instance.GetPlayerData().resolve.ToString();
     }
 }
