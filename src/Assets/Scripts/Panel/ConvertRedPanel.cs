@@ -9,7 +9,7 @@ public class ConvertRedPanel : MonoBehaviour
     public List<Item> itemList;
     public Text nameTxt;
     public Text descTxt;
-    public Text markTxt;
+    public Text redSoulTxt;
     public Text glodTxt;
     public ConvertRedSlot slotPrefab;
     public GameObject content;
@@ -31,13 +31,12 @@ public class ConvertRedPanel : MonoBehaviour
         nameTxt.text = "";
         descTxt.text = "";
         currShop = null;
-        markTxt.text = GameData.Instance.GetPlayerData().resolve.ToString();
+        redSoulTxt.text = GameData.Instance.GetPlayerData().resolve.ToString();
         glodTxt.text = GameData.Instance.GetPlayerData().glod.ToString();
     }
     internal void ShowShopDesc(Item item)
     {
-        Shop shop = shopList.Find(tm => tm.itemID == item.itemID);
-        currShop = shop;
+        currShop = shopList.Find(shop => shop.itemID == item.itemID);
         nameTxt.text = item.itemName;
         descTxt.text = "装备等级:" + item.itemEquipLevel +"\r\n"+ EquipUtils.ShowItemAttr(item) + "\r\n商品售卖:" + currShop.glod + "金币\r\n商品兑换: " + currShop.red + " 红魂";
         DisSelItem(content, item, "ConvertRedSlot(Clone)");
@@ -165,6 +164,6 @@ public class ConvertRedPanel : MonoBehaviour
             GameData.Instance.SavePlayerData();
             ItemUseManager.ium.ShowTxt("商品兑换成功");
         }
-        markTxt.text = GameData.Instance.GetPlayerData().resolve.ToString();
+        redSoulTxt.text = GameData.Instance.GetPlayerData().resolve.ToString();
     }
 }
