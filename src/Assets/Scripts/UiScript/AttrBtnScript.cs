@@ -16,7 +16,7 @@ public class AttrBtnScript : MonoBehaviour {
     {
         selSkill = SkillPanelData.spd.GetCurrSelSkill();
         List<SkillUseCountEntity> useCount = selSkill.skillUseCount;
-        bool flay = true;
+        bool attrExists = true;
         BuildSkillScript.bss.SetCurrSelAttr(attrNo);
         if (selSkill.skillactions.Count > 0)
         {
@@ -52,7 +52,7 @@ public class AttrBtnScript : MonoBehaviour {
                 }
                 else
                 {
-                    flay = false;
+                    attrExists = false;
                 }
                 
             }
@@ -73,15 +73,15 @@ public class AttrBtnScript : MonoBehaviour {
                 }
                 else
                 {
-                    flay = false;
+                    attrExists = false;
                 }
             }
         }
         else
         {
-            flay = false;
+            attrExists = false;
         }
-        if(!flay)
+        if(!attrExists)
         {
             this.showTxt.text = "请先激活当前属性";
             return;
