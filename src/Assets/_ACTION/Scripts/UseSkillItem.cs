@@ -125,9 +125,9 @@ public class UseSkillItem : MonoBehaviour {
 	private bool CheckSkillType(Item item)
 	{
 		int index = 0;
-		foreach (var dkm in suList) 
+		foreach (var suc in suList) 
 		{
-			if (dkm.skillAttrType == item.itemSkillType) 
+			if (suc.skillAttrType == item.itemSkillType) 
 			{
 				index ++;
 			}
