@@ -81,18 +81,18 @@ public class UseSkillItem : MonoBehaviour {
 		if (isSub) 
 		{
 			//合成道具
-			int itemStatu = ItemManager.im.SubItemByBag (currSelItem, 1);
+			int itemStatus = ItemManager.im.SubItemByBag (currSelItem, 1);
 
-			if (itemStatu == -1) 
+			if (itemStatus == -1) 
 			{
 				ItemUseManager.ium.ShowTxt ("物品数量不足");
 				return;
 			}
-			if (itemStatu == 1) 
+			if (itemStatus == 1) 
 			{
 				GameData.Instance.SaveItem (currSelItem);
 			}
-			if (itemStatu == 2) 
+			if (itemStatus == 2) 
 			{
 				GameData.Instance.DelItem (currSelItem);
 				BuildSkillScript.bss.SetCurrSelItem (null);
