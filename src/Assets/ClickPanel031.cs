@@ -109,7 +109,7 @@ public class ClickPanel031 : MonoBehaviour
         }
 
         var newEnemy = Resources.Load<EnemyData>("Prefabs/EnemyData/" + enemyName);
-        GameData.Instance.UPDateEnemyData(newEnemy, enemy003Data);
+        GameData.Instance.UpdateEnemyData(newEnemy, enemy003Data);
     }
 
 

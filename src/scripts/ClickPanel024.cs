@@ -105,7 +105,7 @@ public class ClickPanel024 : MonoBehaviour
             CreateNewEnemy903();
         }
         EnemyData ed = Resources.Load<EnemyData>("Prefabs/EnemyData/" + str);
-        GameData.Instance.UPDateEnemyData(ed, enemy003Data);
+        GameData.Instance.UpdateEnemyData(ed, enemy003Data);
     }
 
     void OnEnable() {

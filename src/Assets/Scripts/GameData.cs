@@ -1300,7 +1300,7 @@ public class GameData : MonoBehaviour
     /// </summary>
     /// <param name="enemyData"></param>
     /// <param name="maxEnemy"></param>
-    internal void UPDateEnemyData(EnemyData enemyData, EnemyData maxEnemy)
+    internal void UpdateEnemyData(EnemyData enemyData, EnemyData maxEnemy)
     {
         enemyData.level = maxEnemy.level;
         enemyData.hp = (int)(maxEnemy.hp) * 1.2f;

@@ -111,7 +111,7 @@ public class ClickPanel011 : MonoBehaviour
         EnemyData enemyData = Resources.Load<EnemyData>("Prefabs/EnemyData/" + resourceName);
 
 
-        GameData.Instance.UPDateEnemyData(enemyData, enemy003Data);
+        GameData.Instance.UpdateEnemyData(enemyData, enemy003Data);
     }
 
     void OnEnable()

@@ -90,7 +90,7 @@ public class ClickPanel007 : MonoBehaviour
             CreateNewEnemy903();
         }
         EnemyData data = Resources.Load<EnemyData>("Prefabs/EnemyData/" + enemyName);
-        GameData.Instance.UPDateEnemyData(data, enemy003Data);
+        GameData.Instance.UpdateEnemyData(data, enemy003Data);
     }
     private void OnEnable()
     {

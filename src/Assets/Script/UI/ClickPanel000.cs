@@ -62,7 +62,7 @@ public class ClickPanel000 : MonoBehaviour
         }
 
         var ed = Resources.Load<EnemyData>("Prefabs/EnemyData/" + name);
-        GameData.Instance.UPDateEnemyData(ed, enemy003Data);
+        GameData.Instance.UpdateEnemyData(ed, enemy003Data);
     }
 
     private void OnEnable()

@@ -89,7 +89,7 @@ public class ClickPanel002 : MonoBehaviour
         }
 
         var ed = Resources.Load<EnemyData>("Prefabs/EnemyData/" + name);
-        GameData.Instance.UPDateEnemyData(ed, enemy003Data);
+        GameData.Instance.UpdateEnemyData(ed, enemy003Data);
     }
 
 

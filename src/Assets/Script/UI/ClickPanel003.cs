@@ -88,7 +88,7 @@ public class ClickPanel003 : MonoBehaviour
         }
 
         var ed = Resources.Load<EnemyData>("Prefabs/EnemyData/" + name);
-        GameData.Instance.UPDateEnemyData(ed, enemy003Data);
+        GameData.Instance.UpdateEnemyData(ed, enemy003Data);
     }
 
 

@@ -97,7 +97,7 @@ public class ClickPanel033 : MonoBehaviour
             CreateNewEnemy903();
         }
         EnemyData newEnemyData = Resources.Load<EnemyData>("Prefabs/EnemyData/" + path);
-        GameData.Instance.UPDateEnemyData(newEnemyData, enemy003Data);
+        GameData.Instance.UpdateEnemyData(newEnemyData, enemy003Data);
       
     }
 

@@ -95,7 +95,7 @@ public class ClickPanel034 : MonoBehaviour
             CreateNewEnemy903();
         }
         EnemyData newEnemyData = Resources.Load<EnemyData>("Prefabs/EnemyData/" + path);
-        GameData.Instance.UPDateEnemyData(newEnemyData, enemy003Data);
+        GameData.Instance.UpdateEnemyData(newEnemyData, enemy003Data);
     }
 
     private void OnEnable()

@@ -99,7 +99,7 @@ public class ClickPanel014 : MonoBehaviour
 		}
 		// 从Resources文件夹中加载一个Prefab对象
 		EnemyData enemy003Data = Resources.Load<EnemyData>("Prefabs/EnemyData/" + name);
-		GameData.Instance.UPDateEnemyData(enemy003Data,this.enemy003Data);
+		GameData.Instance.UpdateEnemyData(enemy003Data,this.enemy003Data);
 
 	}
 

@@ -108,7 +108,7 @@ public class ClickPanel020 : MonoBehaviour
             CreateNewEnemy903();
         }
         var enemyData = Resources.Load<EnemyData>("Prefabs/EnemyData/" + name);
-        GameData.Instance.UPDateEnemyData(enemyData, enemy003Data);
+        GameData.Instance.UpdateEnemyData(enemyData, enemy003Data);
     }
 
     private void OnEnable()

@@ -157,7 +157,7 @@ public class ClickPanel025 : MonoBehaviour
 
         EnemyData enemyData = Resources.Load<EnemyData>("Prefabs/EnemyData/" + enemyName);
 
-        GameData.Instance.UPDateEnemyData(enemyData, enemy003Data);
+        GameData.Instance.UpdateEnemyData(enemyData, enemy003Data);
     }
 
     private void OnEnable()
