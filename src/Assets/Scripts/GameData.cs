@@ -1332,9 +1332,9 @@ public class GameData : MonoBehaviour
     #region 公共方法
     public void YieldOpenPanel()
     {
-        StartCoroutine("OpenAttacePanel");
+        StartCoroutine("OpenAttackPanel");
     }
-    IEnumerator OpenAttacePanel()
+    IEnumerator OpenAttackPanel()
     {
         yield return new WaitForSeconds(0.2f);
         successPanel.SetActive(false);
