@@ -138,10 +138,10 @@ public class GameData : MonoBehaviour
     {
         JArray jItemArr = JArray.Parse(itemStr);
         string msg = "获得";
-        foreach (JObject jItme in jItemArr)
+        foreach (JObject jItem in jItemArr)
         {
-            string itemID = jItme["itemID"].ToString();
-            int count = int.Parse(jItme["itemCount"].ToString());
+            string itemID = jItem["itemID"].ToString();
+            int count = int.Parse(jItem["itemCount"].ToString());
             if ("0".Equals(itemID))
             {
                 Instance.GetPlayerData().glod += count;
@@ -162,7 +162,7 @@ public class GameData : MonoBehaviour
             {
                 item = ItemManager.im.GetItemByID(int.Parse(itemID));
                 item.itemCode = CreateEquipCode();
-                item.itemLevel = int.Parse(jItme["itemLevel"].ToString());
+                item.itemLevel = int.Parse(jItem["itemLevel"].ToString());
                 item = EquipUtils.CreateEquipAttr(item, false);
             }
             msg += "物品: "+ item.itemName+" , 数量: "+count+"   ";
@@ -661,8 +661,8 @@ public class GameData : MonoBehaviour
     public void SubItemByBag(Dictionary<long, Item> dic, int id, long count)
     {
         Item item = dic[id];
-        int useDesx = ItemManager.im.SubItemByBag(item, count);
-        switch (useDesx)
+        int result = ItemManager.im.SubItemByBag(item, count);
+        switch (result)
         {
             case 0:
                 break;
