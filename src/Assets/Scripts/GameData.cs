@@ -486,9 +486,9 @@ public class GameData : MonoBehaviour
     #region 极限挑战  创建敌人数据
     internal void EditEnemyLevelData(EnemyData ed)
     {
-        ed.hp = (float)Math.Floor(ed.hp * Content.AD_BAS_RATIO * (double)Instance.enemyLevel);
-        ed.ak = (float)Math.Floor(ed.ak * Content.AD_BAS_RATIO * (double)Instance.enemyLevel);
-        ed.bk = (float)Math.Floor(ed.bk * Content.AD_BAS_RATIO * (double)Instance.enemyLevel);
+        ed.hp = (float)Math.Floor(ed.hp * Content.AD_BAS_RATIO * Instance.enemyLevel);
+        ed.ak = (float)Math.Floor(ed.ak * Content.AD_BAS_RATIO * Instance.enemyLevel);
+        ed.bk = (float)Math.Floor(ed.bk * Content.AD_BAS_RATIO * Instance.enemyLevel);
     }
 
     /// <summary>
