@@ -586,7 +586,7 @@ public class GameData : MonoBehaviour
     //操作系统技能集合
     public Dictionary<string, SkillEntity> skillSYSDic = new Dictionary<string, SkillEntity>();
 
-    public static SkillUtils instance = SkillUtils.GetInstance();
+    public static SkillUtils skillUtils = SkillUtils.GetInstance();
 
 
     void LoadSYSSkill()
@@ -927,14 +927,14 @@ public class GameData : MonoBehaviour
             case 10:
                 {
                     skillSYSDic["2"].isActi = true;
-                    myPlayer.skills.Add(instance.InitDoubleAttack2());
+                    myPlayer.skills.Add(skillUtils.InitDoubleAttack2());
                     ItemUseManager.ium.ShowTxt("获得新的技能:" + skillSYSDic["2"].skillName);
                     break;
                 }
             case 17:
                 {
                     skillSYSDic["3"].isActi = true;
-                    myPlayer.skills.Add(instance.InitDoubleAttack3());
+                    myPlayer.skills.Add(skillUtils.InitDoubleAttack3());
                     ItemUseManager.ium.ShowTxt("获得新的技能:" + skillSYSDic["3"].skillName);
                     break;
                 }
@@ -956,7 +956,7 @@ public class GameData : MonoBehaviour
                     skillSYSDic["4"].isActi = true;
                     if (myPlayer.skills.Count < 3)
                     {
-                        myPlayer.skills.Add(instance.InitDoubleAttack4());
+                        myPlayer.skills.Add(skillUtils.InitDoubleAttack4());
                     }
                     ItemUseManager.ium.ShowTxt("获得新的技能:" + skillSYSDic["4"].skillName);
                     break;
@@ -983,7 +983,7 @@ public class GameData : MonoBehaviour
                     skillSYSDic["5"].isActi = true;
                     if (myPlayer.skills.Count < 3)
                     {
-                        myPlayer.skills.Add(instance.InitDoubleAttack5());
+                        myPlayer.skills.Add(skillUtils.InitDoubleAttack5());
                     }
                     ItemUseManager.ium.ShowTxt("获得新的技能:" + skillSYSDic["5"].skillName);
                     break;
