@@ -637,8 +637,7 @@ public class FileUtils : MonoBehaviour {
     /// </summary>
     string ReadAll(string path) {
         if (File.Exists(path)) {
-            string str = SecurityHelper.AESDecrypt(File.ReadAllText(path), Content.KEY);
-            return str;
+            return SecurityHelper.AESDecrypt(File.ReadAllText(path), Content.KEY);
         }
         return null;
     }
@@ -731,8 +730,7 @@ public class FileUtils : MonoBehaviour {
         }
         string str = ReadAll(path);
         if (str != null) {
-            Item i = JsonConvert.DeserializeObject<Item>(str);
-            return i;
+            return JsonConvert.DeserializeObject<Item>(str);
         }
         return null;
     }
@@ -740,8 +738,7 @@ public class FileUtils : MonoBehaviour {
         string playerPath = FileUtils.playerPath + "/Player.json";
         string str = ReadAll(playerPath);
         if (str != null) {
-            PlayerDataEntity pde = JsonConvert.DeserializeObject<PlayerDataEntity>(str);
-            return pde;
+            return JsonConvert.DeserializeObject<PlayerDataEntity>(str);
         }
         return null;
     }
@@ -752,8 +749,7 @@ public class FileUtils : MonoBehaviour {
         string path = FileUtils.playerPath + "/CountManager.json";
         string str = ReadAll(path);
         if (str != null) {
-            CountManager cm = JsonConvert.DeserializeObject<CountManager>(str);
-            return cm;
+            return JsonConvert.DeserializeObject<CountManager>(str);
         }
         return null;
     }
@@ -764,8 +760,7 @@ public class FileUtils : MonoBehaviour {
         string path = FileUtils.adenemyPath + "/ADEnemy.json";
         string str = ReadAll(path);
         if (str != null) {
-            ADXEntity ade = JsonConvert.DeserializeObject<ADXEntity>(str);
-            return ade;
+            return JsonConvert.DeserializeObject<ADXEntity>(str);
         }
         return null;
     }
@@ -776,8 +771,7 @@ public class FileUtils : MonoBehaviour {
         string path = FileUtils.equipingPath + "/MyEquips.json";
         string str = ReadAll(path);
         if (str != null) {
-            Equiping ee = JsonConvert.DeserializeObject<Equiping>(str);
-            return ee;
+            return JsonConvert.DeserializeObject<Equiping>(str);
         }
         return null;
     }
@@ -785,8 +779,7 @@ public class FileUtils : MonoBehaviour {
         string path = skillUseCountPath + "/SkillUseCount" + no + ".json";
         string str = ReadAll(path);
         if (str != null) {
-            SkillUseCountEntity suce = JsonConvert.DeserializeObject<SkillUseCountEntity>(str);
-            return suce;
+            return JsonConvert.DeserializeObject<SkillUseCountEntity>(str);
         }
         return null;
     }
@@ -794,8 +787,7 @@ public class FileUtils : MonoBehaviour {
         string path = skillDiyAttrPath + "/DIYSkill" + no + ".json";
         string str = ReadAll(path);
         if (str != null) {
-            SkillDescriptionEntity sde = JsonConvert.DeserializeObject<SkillDescriptionEntity>(str);
-            return sde;
+            return JsonConvert.DeserializeObject<SkillDescriptionEntity>(str);
         }
         return null;
     }
@@ -803,8 +795,7 @@ public class FileUtils : MonoBehaviour {
         string path = skillDescriptionPath + "/ToTargetAttack" + no + ".json";
         string str = ReadAll(path);
         if (str != null) {
-            SkillDescriptionEntity sde = JsonConvert.DeserializeObject<SkillDescriptionEntity>(str);
-            return sde;
+            return JsonConvert.DeserializeObject<SkillDescriptionEntity>(str);
         }
         return null;
     }
@@ -812,8 +803,7 @@ public class FileUtils : MonoBehaviour {
         string path = skillPath + "/DoubleAttack" + no + ".json";
         string str = ReadAll(path);
         if (str != null) {
-            SkillEntity se = JsonConvert.DeserializeObject<SkillEntity>(str);
-            return se;
+            return JsonConvert.DeserializeObject<SkillEntity>(str);
         }
         return null;
     }
@@ -821,8 +811,7 @@ public class FileUtils : MonoBehaviour {
         string path = skillPath + "/EmptySkill0" + no + ".json";
         string str = ReadAll(path);
         if (str != null) {
-            SkillEntity se = JsonConvert.DeserializeObject<SkillEntity>(str);
-            return se;
+            return JsonConvert.DeserializeObject<SkillEntity>(str);
         }
         return null;
     }
@@ -845,7 +834,6 @@ public class FileUtils : MonoBehaviour {
     #endregion
     public List<EnemyDropEntity> ConvertToDropList(string str) {
         JArray ja = JArray.Parse(str);
-        var list = ja.ToObject<List<EnemyDropEntity>>();
-        return list;
+        return ja.ToObject<List<EnemyDropEntity>>();
     }
 }
