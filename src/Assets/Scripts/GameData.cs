@@ -138,10 +138,10 @@ public class GameData : MonoBehaviour
     {
         JArray jItemArr = JArray.Parse(itemStr);
         string msg = "获得";
-        foreach (JObject jItme in jItemArr)
+        foreach (JObject jItem in jItemArr)
         {
-            string itemID = jItme["itemID"].ToString();
-            int count = int.Parse(jItme["itemCount"].ToString());
+            string itemID = jItem["itemID"].ToString();
+            int count = int.Parse(jItem["itemCount"].ToString());
             if ("0".Equals(itemID))
             {
                 Instance.GetPlayerData().glod += count;
@@ -162,7 +162,7 @@ public class GameData : MonoBehaviour
             {
                 item = ItemManager.im.GetItemByID(int.Parse(itemID));
                 item.itemCode = CreateEquipCode();
-                item.itemLevel = int.Parse(jItme["itemLevel"].ToString());
+                item.itemLevel = int.Parse(jItem["itemLevel"].ToString());
                 item = EquipUtils.CreateEquipAttr(item, false);
             }
             msg += "物品: "+ item.itemName+" , 数量: "+count+"   ";
@@ -486,9 +486,9 @@ public class GameData : MonoBehaviour
     #region 极限挑战  创建敌人数据
     internal void EditEnemyLevelData(EnemyData ed)
     {
-        ed.hp = (float)Math.Floor(ed.hp * Content.AD_BAS_RATIO * (double)Instance.enemyLevel);
-        ed.ak = (float)Math.Floor(ed.ak * Content.AD_BAS_RATIO * (double)Instance.enemyLevel);
-        ed.bk = (float)Math.Floor(ed.bk * Content.AD_BAS_RATIO * (double)Instance.enemyLevel);
+        ed.hp = (float)Math.Floor(ed.hp * Content.AD_BAS_RATIO * Instance.enemyLevel);
+        ed.ak = (float)Math.Floor(ed.ak * Content.AD_BAS_RATIO * Instance.enemyLevel);
+        ed.bk = (float)Math.Floor(ed.bk * Content.AD_BAS_RATIO * Instance.enemyLevel);
     }
 
     /// <summary>
@@ -586,7 +586,7 @@ public class GameData : MonoBehaviour
     //操作系统技能集合
     public Dictionary<string, SkillEntity> skillSYSDic = new Dictionary<string, SkillEntity>();
 
-    public static SkillUtils instance = SkillUtils.GetInstance();
+    public static SkillUtils skillUtils = SkillUtils.GetInstance();
 
 
     void LoadSYSSkill()
@@ -661,8 +661,8 @@ public class GameData : MonoBehaviour
     public void SubItemByBag(Dictionary<long, Item> dic, int id, long count)
     {
         Item item = dic[id];
-        int useDesx = ItemManager.im.SubItemByBag(item, count);
-        switch (useDesx)
+        int result = ItemManager.im.SubItemByBag(item, count);
+        switch (result)
         {
             case 0:
                 break;
@@ -927,14 +927,14 @@ public class GameData : MonoBehaviour
             case 10:
                 {
                     skillSYSDic["2"].isActi = true;
-                    myPlayer.skills.Add(instance.InitDoubleAttack2());
+                    myPlayer.skills.Add(skillUtils.InitDoubleAttack2());
                     ItemUseManager.ium.ShowTxt("获得新的技能:" + skillSYSDic["2"].skillName);
                     break;
                 }
             case 17:
                 {
                     skillSYSDic["3"].isActi = true;
-                    myPlayer.skills.Add(instance.InitDoubleAttack3());
+                    myPlayer.skills.Add(skillUtils.InitDoubleAttack3());
                     ItemUseManager.ium.ShowTxt("获得新的技能:" + skillSYSDic["3"].skillName);
                     break;
                 }
@@ -956,7 +956,7 @@ public class GameData : MonoBehaviour
                     skillSYSDic["4"].isActi = true;
                     if (myPlayer.skills.Count < 3)
                     {
-                        myPlayer.skills.Add(instance.InitDoubleAttack4());
+                        myPlayer.skills.Add(skillUtils.InitDoubleAttack4());
                     }
                     ItemUseManager.ium.ShowTxt("获得新的技能:" + skillSYSDic["4"].skillName);
                     break;
@@ -983,7 +983,7 @@ public class GameData : MonoBehaviour
                     skillSYSDic["5"].isActi = true;
                     if (myPlayer.skills.Count < 3)
                     {
-                        myPlayer.skills.Add(instance.InitDoubleAttack5());
+                        myPlayer.skills.Add(skillUtils.InitDoubleAttack5());
                     }
                     ItemUseManager.ium.ShowTxt("获得新的技能:" + skillSYSDic["5"].skillName);
                     break;
@@ -1300,7 +1300,7 @@ public class GameData : MonoBehaviour
     /// </summary>
     /// <param name="enemyData"></param>
     /// <param name="maxEnemy"></param>
-    internal void UPDateEnemyData(EnemyData enemyData, EnemyData maxEnemy)
+    internal void UpdateEnemyData(EnemyData enemyData, EnemyData maxEnemy)
     {
         enemyData.level = maxEnemy.level;
         enemyData.hp = (int)(maxEnemy.hp) * 1.2f;
@@ -1332,9 +1332,9 @@ public class GameData : MonoBehaviour
     #region 公共方法
     public void YieldOpenPanel()
     {
-        StartCoroutine("OpenAttacePanel");
+        StartCoroutine("OpenAttackPanel");
     }
-    IEnumerator OpenAttacePanel()
+    IEnumerator OpenAttackPanel()
     {
         yield return new WaitForSeconds(0.2f);
         successPanel.SetActive(false);

@@ -5,7 +5,7 @@ using System.IO;
 using UnityEngine;
 
 public class FileUtils : MonoBehaviour {
-    public static SkillUtils instance = SkillUtils.GetInstance();
+    public static SkillUtils skillUtils = SkillUtils.GetInstance();
     public static PlayerUtils pi = PlayerUtils.GetInstance();
     public static ItemUtils ii = ItemUtils.GetInstance();
     public static BagUtils bi = BagUtils.GetInstance();
@@ -157,92 +157,92 @@ public class FileUtils : MonoBehaviour {
         FileUtils.WriteAll(FileUtils.playerPath + "/Player.json", str);
     }
     private static void InitSkillDiyAttr() {
-        SkillDescriptionEntity sd11 = FileUtils.instance.InitSDDIYSkill11();
+        SkillDescriptionEntity sd11 = FileUtils.skillUtils.InitSDDIYSkill11();
         string str = JsonConvert.SerializeObject(sd11);
         FileUtils.WriteAll(FileUtils.skillDiyAttrPath + "/DIYSkill11.json", str);
-        SkillDescriptionEntity sd12 = FileUtils.instance.InitSDDIYSkill12();
+        SkillDescriptionEntity sd12 = FileUtils.skillUtils.InitSDDIYSkill12();
         str = JsonConvert.SerializeObject(sd12);
         FileUtils.WriteAll(FileUtils.skillDiyAttrPath + "/DIYSkill12.json", str);
-        SkillDescriptionEntity sd13 = FileUtils.instance.InitSDDIYSkill13();
+        SkillDescriptionEntity sd13 = FileUtils.skillUtils.InitSDDIYSkill13();
         str = JsonConvert.SerializeObject(sd13);
         FileUtils.WriteAll(FileUtils.skillDiyAttrPath + "/DIYSkill13.json", str);
-        SkillDescriptionEntity sd21 = FileUtils.instance.InitSDDIYSkill21();
+        SkillDescriptionEntity sd21 = FileUtils.skillUtils.InitSDDIYSkill21();
         str = JsonConvert.SerializeObject(sd21);
         FileUtils.WriteAll(FileUtils.skillDiyAttrPath + "/DIYSkill21.json", str);
-        SkillDescriptionEntity sd22 = FileUtils.instance.InitSDDIYSkill22();
+        SkillDescriptionEntity sd22 = FileUtils.skillUtils.InitSDDIYSkill22();
         str = JsonConvert.SerializeObject(sd22);
         FileUtils.WriteAll(FileUtils.skillDiyAttrPath + "/DIYSkill22.json", str);
-        SkillDescriptionEntity sd23 = FileUtils.instance.InitSDDIYSkill23();
+        SkillDescriptionEntity sd23 = FileUtils.skillUtils.InitSDDIYSkill23();
         str = JsonConvert.SerializeObject(sd23);
         FileUtils.WriteAll(FileUtils.skillDiyAttrPath + "/DIYSkill23.json", str);
-        SkillDescriptionEntity sd31 = FileUtils.instance.InitSDDIYSkill31();
+        SkillDescriptionEntity sd31 = FileUtils.skillUtils.InitSDDIYSkill31();
         str = JsonConvert.SerializeObject(sd31);
         FileUtils.WriteAll(FileUtils.skillDiyAttrPath + "/DIYSkill31.json", str);
-        SkillDescriptionEntity sd32 = FileUtils.instance.InitSDDIYSkill32();
+        SkillDescriptionEntity sd32 = FileUtils.skillUtils.InitSDDIYSkill32();
         str = JsonConvert.SerializeObject(sd32);
         FileUtils.WriteAll(FileUtils.skillDiyAttrPath + "/DIYSkill32.json", str);
-        SkillDescriptionEntity sd33 = FileUtils.instance.InitSDDIYSkill33();
+        SkillDescriptionEntity sd33 = FileUtils.skillUtils.InitSDDIYSkill33();
         str = JsonConvert.SerializeObject(sd33);
         FileUtils.WriteAll(FileUtils.skillDiyAttrPath + "/DIYSkill33.json", str);
     }
     private static void InitSkillDescription() {
-        SkillDescriptionEntity sd01 = instance.InitSDToMeHPByDoubleAK();
+        SkillDescriptionEntity sd01 = skillUtils.InitSDToMeHPByDoubleAK();
         string str = JsonConvert.SerializeObject(sd01);
         FileUtils.WriteAll(FileUtils.skillDescriptionPath + "/ToTargetAttack01.json", str);
-        SkillDescriptionEntity sd11 = FileUtils.instance.InitSDToTargetAttack1();
+        SkillDescriptionEntity sd11 = FileUtils.skillUtils.InitSDToTargetAttack1();
         str = JsonConvert.SerializeObject(sd11);
         FileUtils.WriteAll(FileUtils.skillDescriptionPath + "/ToTargetAttack11.json", str);
-        SkillDescriptionEntity sd21 = FileUtils.instance.InitSDToTargetAttack2();
+        SkillDescriptionEntity sd21 = FileUtils.skillUtils.InitSDToTargetAttack2();
         str = JsonConvert.SerializeObject(sd21);
         FileUtils.WriteAll(FileUtils.skillDescriptionPath + "/ToTargetAttack21.json", str);
-        SkillDescriptionEntity sd31 = FileUtils.instance.InitSDToTargetAttack3();
+        SkillDescriptionEntity sd31 = FileUtils.skillUtils.InitSDToTargetAttack3();
         str = JsonConvert.SerializeObject(sd31);
         FileUtils.WriteAll(FileUtils.skillDescriptionPath + "/ToTargetAttack31.json", str);
-        SkillDescriptionEntity sd41 = FileUtils.instance.InitSDToTargetAttack4();
+        SkillDescriptionEntity sd41 = FileUtils.skillUtils.InitSDToTargetAttack4();
         str = JsonConvert.SerializeObject(sd41);
         FileUtils.WriteAll(FileUtils.skillDescriptionPath + "/ToTargetAttack41.json", str);
-        SkillDescriptionEntity sd51 = FileUtils.instance.InitSDToTargetAttack5();
+        SkillDescriptionEntity sd51 = FileUtils.skillUtils.InitSDToTargetAttack5();
         str = JsonConvert.SerializeObject(sd51);
         FileUtils.WriteAll(FileUtils.skillDescriptionPath + "/ToTargetAttack51.json", str);
-        SkillDescriptionEntity sd22 = FileUtils.instance.InitSDToTargetSubBK1();
+        SkillDescriptionEntity sd22 = FileUtils.skillUtils.InitSDToTargetSubBK1();
         str = JsonConvert.SerializeObject(sd22);
         FileUtils.WriteAll(FileUtils.skillDescriptionPath + "/ToTargetAttack22.json", str);
-        SkillDescriptionEntity sd32 = FileUtils.instance.InitSDToTargetSubAK1();
+        SkillDescriptionEntity sd32 = FileUtils.skillUtils.InitSDToTargetSubAK1();
         str = JsonConvert.SerializeObject(sd32);
         FileUtils.WriteAll(FileUtils.skillDescriptionPath + "/ToTargetAttack32.json", str);
-        SkillDescriptionEntity sd42 = FileUtils.instance.InitSDToTargetPause1();
+        SkillDescriptionEntity sd42 = FileUtils.skillUtils.InitSDToTargetPause1();
         str = JsonConvert.SerializeObject(sd42);
         FileUtils.WriteAll(FileUtils.skillDescriptionPath + "/ToTargetAttack42.json", str);
-        SkillDescriptionEntity sd52 = FileUtils.instance.InitSDToMeAddHPRec();
+        SkillDescriptionEntity sd52 = FileUtils.skillUtils.InitSDToMeAddHPRec();
         str = JsonConvert.SerializeObject(sd52);
         FileUtils.WriteAll(FileUtils.skillDescriptionPath + "/ToTargetAttack52.json", str);
     }
     private static void InitSkill() {
-        SkillEntity se01 = instance.InitAddMeHPByAK();
+        SkillEntity se01 = skillUtils.InitAddMeHPByAK();
         string str = JsonConvert.SerializeObject(se01);
         FileUtils.WriteAll(FileUtils.skillPath + "/DoubleAttack0.json", str);
-        SkillEntity se11 = FileUtils.instance.InitDoubleAttack1();
+        SkillEntity se11 = FileUtils.skillUtils.InitDoubleAttack1();
         str = JsonConvert.SerializeObject(se11);
         FileUtils.WriteAll(FileUtils.skillPath + "/DoubleAttack1.json", str);
-        SkillEntity se21 = FileUtils.instance.InitDoubleAttack2();
+        SkillEntity se21 = FileUtils.skillUtils.InitDoubleAttack2();
         str = JsonConvert.SerializeObject(se21);
         FileUtils.WriteAll(FileUtils.skillPath + "/DoubleAttack2.json", str);
-        SkillEntity se31 = FileUtils.instance.InitDoubleAttack3();
+        SkillEntity se31 = FileUtils.skillUtils.InitDoubleAttack3();
         str = JsonConvert.SerializeObject(se31);
         FileUtils.WriteAll(FileUtils.skillPath + "/DoubleAttack3.json", str);
-        SkillEntity se41 = FileUtils.instance.InitDoubleAttack4();
+        SkillEntity se41 = FileUtils.skillUtils.InitDoubleAttack4();
         str = JsonConvert.SerializeObject(se41);
         FileUtils.WriteAll(FileUtils.skillPath + "/DoubleAttack4.json", str);
-        SkillEntity se51 = FileUtils.instance.InitDoubleAttack5();
+        SkillEntity se51 = FileUtils.skillUtils.InitDoubleAttack5();
         str = JsonConvert.SerializeObject(se51);
         FileUtils.WriteAll(FileUtils.skillPath + "/DoubleAttack5.json", str);
-        SkillEntity se61 = FileUtils.instance.InitEmptySkill01();
+        SkillEntity se61 = FileUtils.skillUtils.InitEmptySkill01();
         str = JsonConvert.SerializeObject(se61);
         FileUtils.WriteAll(FileUtils.skillPath + "/EmptySkill01.json", str);
-        SkillEntity se71 = FileUtils.instance.InitEmptySkill02();
+        SkillEntity se71 = FileUtils.skillUtils.InitEmptySkill02();
         str = JsonConvert.SerializeObject(se71);
         FileUtils.WriteAll(FileUtils.skillPath + "/EmptySkill02.json", str);
-        SkillEntity se81 = FileUtils.instance.InitEmptySkill03();
+        SkillEntity se81 = FileUtils.skillUtils.InitEmptySkill03();
         str = JsonConvert.SerializeObject(se81);
         FileUtils.WriteAll(FileUtils.skillPath + "/EmptySkill03.json", str);
     }
@@ -637,8 +637,7 @@ public class FileUtils : MonoBehaviour {
     /// </summary>
     string ReadAll(string path) {
         if (File.Exists(path)) {
-            string str = SecurityHelper.AESDecrypt(File.ReadAllText(path), Content.KEY);
-            return str;
+            return SecurityHelper.AESDecrypt(File.ReadAllText(path), Content.KEY);
         }
         return null;
     }
@@ -731,8 +730,7 @@ public class FileUtils : MonoBehaviour {
         }
         string str = ReadAll(path);
         if (str != null) {
-            Item i = JsonConvert.DeserializeObject<Item>(str);
-            return i;
+            return JsonConvert.DeserializeObject<Item>(str);
         }
         return null;
     }
@@ -740,8 +738,7 @@ public class FileUtils : MonoBehaviour {
         string playerPath = FileUtils.playerPath + "/Player.json";
         string str = ReadAll(playerPath);
         if (str != null) {
-            PlayerDataEntity pde = JsonConvert.DeserializeObject<PlayerDataEntity>(str);
-            return pde;
+            return JsonConvert.DeserializeObject<PlayerDataEntity>(str);
         }
         return null;
     }
@@ -752,8 +749,7 @@ public class FileUtils : MonoBehaviour {
         string path = FileUtils.playerPath + "/CountManager.json";
         string str = ReadAll(path);
         if (str != null) {
-            CountManager cm = JsonConvert.DeserializeObject<CountManager>(str);
-            return cm;
+            return JsonConvert.DeserializeObject<CountManager>(str);
         }
         return null;
     }
@@ -764,8 +760,7 @@ public class FileUtils : MonoBehaviour {
         string path = FileUtils.adenemyPath + "/ADEnemy.json";
         string str = ReadAll(path);
         if (str != null) {
-            ADXEntity ade = JsonConvert.DeserializeObject<ADXEntity>(str);
-            return ade;
+            return JsonConvert.DeserializeObject<ADXEntity>(str);
         }
         return null;
     }
@@ -776,8 +771,7 @@ public class FileUtils : MonoBehaviour {
         string path = FileUtils.equipingPath + "/MyEquips.json";
         string str = ReadAll(path);
         if (str != null) {
-            Equiping ee = JsonConvert.DeserializeObject<Equiping>(str);
-            return ee;
+            return JsonConvert.DeserializeObject<Equiping>(str);
         }
         return null;
     }
@@ -785,8 +779,7 @@ public class FileUtils : MonoBehaviour {
         string path = skillUseCountPath + "/SkillUseCount" + no + ".json";
         string str = ReadAll(path);
         if (str != null) {
-            SkillUseCountEntity suce = JsonConvert.DeserializeObject<SkillUseCountEntity>(str);
-            return suce;
+            return JsonConvert.DeserializeObject<SkillUseCountEntity>(str);
         }
         return null;
     }
@@ -794,8 +787,7 @@ public class FileUtils : MonoBehaviour {
         string path = skillDiyAttrPath + "/DIYSkill" + no + ".json";
         string str = ReadAll(path);
         if (str != null) {
-            SkillDescriptionEntity sde = JsonConvert.DeserializeObject<SkillDescriptionEntity>(str);
-            return sde;
+            return JsonConvert.DeserializeObject<SkillDescriptionEntity>(str);
         }
         return null;
     }
@@ -803,8 +795,7 @@ public class FileUtils : MonoBehaviour {
         string path = skillDescriptionPath + "/ToTargetAttack" + no + ".json";
         string str = ReadAll(path);
         if (str != null) {
-            SkillDescriptionEntity sde = JsonConvert.DeserializeObject<SkillDescriptionEntity>(str);
-            return sde;
+            return JsonConvert.DeserializeObject<SkillDescriptionEntity>(str);
         }
         return null;
     }
@@ -812,8 +803,7 @@ public class FileUtils : MonoBehaviour {
         string path = skillPath + "/DoubleAttack" + no + ".json";
         string str = ReadAll(path);
         if (str != null) {
-            SkillEntity se = JsonConvert.DeserializeObject<SkillEntity>(str);
-            return se;
+            return JsonConvert.DeserializeObject<SkillEntity>(str);
         }
         return null;
     }
@@ -821,8 +811,7 @@ public class FileUtils : MonoBehaviour {
         string path = skillPath + "/EmptySkill0" + no + ".json";
         string str = ReadAll(path);
         if (str != null) {
-            SkillEntity se = JsonConvert.DeserializeObject<SkillEntity>(str);
-            return se;
+            return JsonConvert.DeserializeObject<SkillEntity>(str);
         }
         return null;
     }
@@ -845,7 +834,6 @@ public class FileUtils : MonoBehaviour {
     #endregion
     public List<EnemyDropEntity> ConvertToDropList(string str) {
         JArray ja = JArray.Parse(str);
-        var list = ja.ToObject<List<EnemyDropEntity>>();
-        return list;
+        return ja.ToObject<List<EnemyDropEntity>>();
     }
 }

@@ -99,7 +99,7 @@ public class ClickPanel015 : MonoBehaviour
 		}
 		// 从Resources文件夹中加载一个Prefab对象
 		EnemyData enemyData = Resources.Load<EnemyData>("Prefabs/EnemyData/" + name);
-		GameData.Instance.UPDateEnemyData(enemyData,this.enemy003Data);
+		GameData.Instance.UpdateEnemyData(enemyData,this.enemy003Data);
 
 	}
 

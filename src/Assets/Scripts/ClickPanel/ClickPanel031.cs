@@ -109,7 +109,7 @@ public class ClickPanel031 : MonoBehaviour
         }
 
         var enemyData = Resources.Load<EnemyData>("Prefabs/EnemyData/" + enemyName);
-        GameData.Instance.UPDateEnemyData(enemyData, enemy003Data);
+        GameData.Instance.UpdateEnemyData(enemyData, enemy003Data);
     }
 
 
